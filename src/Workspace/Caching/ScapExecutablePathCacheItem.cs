@@ -1,0 +1,9 @@
+using Volo.Abp.Caching;
+
+namespace IxbeRio.ScapDrarevex.Workspace.Caching;
+
+[CacheName("ScapDrarevex:ScapExecutablePaths")]
+public class ScapExecutablePathCacheItem
+{
+    public string ExecutablePath { get; set; }
+}

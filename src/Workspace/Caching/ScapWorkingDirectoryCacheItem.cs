@@ -1,0 +1,9 @@
+using Volo.Abp.Caching;
+
+namespace IxbeRio.ScapDrarevex.Workspace.Caching;
+
+[CacheName("ScapDrarevex:ScapWorkingDirectories")]
+public class ScapWorkingDirectoryCacheItem
+{
+    public string WorkingDirectory { get; set; }
+}
