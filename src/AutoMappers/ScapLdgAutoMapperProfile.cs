@@ -20,7 +20,7 @@ namespace IxbeRio.ScapDrarevex.AutoMappers
                     new ScapLdgProgramOptions(
                         selectedMaxComputationalWeightFlag: src.SelectedMaxComputationalWeightFlag,
                         selectedMaxComputationalWeight: (double?) src.SelectedMaxComputationalWeightInKilograms,
-                        weightUnit: ScapCommon.Scap.WeightUnit.Kilogram,
+                        selectedMaxComputationalWeightUnit: ScapCommon.Scap.WeightUnit.Kilogram,
                         forwardCenterOfGravityPositionLimitFlag: src.ForwardCenterOfGravityPositionLimitFlag,
                         thresholdSpeedValue: src.ThresholdSpeedFactor,
                         thresholdSpeedUnit: ScapCommon.Scap.SpeedUnit.Kt,
@@ -33,8 +33,8 @@ namespace IxbeRio.ScapDrarevex.AutoMappers
                         landingClimbSpeedValue: src.LandingClimbSpeedValueInKt,
                         landingClimbSpeedUnit: ScapCommon.Scap.SpeedUnit.Kt,
                         runwayEndScreenHeight: src.RunwayEndScreenHeightInFeet,
-                        heightUnit: ScapCommon.Scap.AltitudeUnit.Feet,
-                        windForceInKt: src.Dv
+                        runwayEndScreenHeightUnit: ScapCommon.Scap.AltitudeUnit.Feet,
+                        dv: src.Dv
                     ));
 
             // The snapshot keeps the source record's key in PoptlId, so that key becomes the cache
@@ -54,10 +54,10 @@ namespace IxbeRio.ScapDrarevex.AutoMappers
                         antiIcing: src.AntiIcing,
                         groundSpoilers: src.GroundSpoilers,
                         antiSkid: src.AntiSkid,
-                        landingThrustReverseCredit: src.ThrustReverseCredit,
-                        landingLandingGearPosition: src.LandingGearPosition,
+                        thrustReverseCredit: src.ThrustReverseCredit,
+                        landingGearPosition: src.LandingGearPosition,
                         melLandingGearPosition: src.MelLandingGearPosition,
-                        landingAutoBrakes: src.AutoBrakes,
+                        autoBrakes: src.AutoBrakes,
                         melBrake: src.MelBrake
                     ));
 
@@ -73,7 +73,7 @@ namespace IxbeRio.ScapDrarevex.AutoMappers
                     new ScapLdgProgramOptions(
                         selectedMaxComputationalWeightFlag: src.SelectedMaxComputationalWeightFlag,
                         selectedMaxComputationalWeight: src.SelectedMaxComputationalWeightInKilograms,
-                        weightUnit: ScapCommon.Scap.WeightUnit.Kilogram,
+                        selectedMaxComputationalWeightUnit: ScapCommon.Scap.WeightUnit.Kilogram,
                         forwardCenterOfGravityPositionLimitFlag: src.ForwardCenterOfGravityPositionLimitFlag,
                         thresholdSpeedValue: src.ThresholdSpeedFactor,
                         thresholdSpeedUnit: ScapCommon.Scap.SpeedUnit.Kt,
@@ -86,8 +86,8 @@ namespace IxbeRio.ScapDrarevex.AutoMappers
                         landingClimbSpeedValue: src.LandingClimbSpeedValueInKt,
                         landingClimbSpeedUnit: ScapCommon.Scap.SpeedUnit.Kt,
                         runwayEndScreenHeight: src.RunwayEndScreenHeightInFeet,
-                        heightUnit: ScapCommon.Scap.AltitudeUnit.Feet,
-                        windForceInKt: src.Dv
+                        runwayEndScreenHeightUnit: ScapCommon.Scap.AltitudeUnit.Feet,
+                        dv: src.Dv
                     ));
 
             // Normalises options into the cache item's fixed units: weight in kilograms, speeds in
@@ -139,10 +139,10 @@ namespace IxbeRio.ScapDrarevex.AutoMappers
                         antiIcing: src.AntiIcing,
                         groundSpoilers: src.GroundSpoilers,
                         antiSkid: src.AntiSkid,
-                        landingThrustReverseCredit: src.ThrustReverseCredit,
-                        landingLandingGearPosition: src.LandingGearPosition,
+                        thrustReverseCredit: src.ThrustReverseCredit,
+                        landingGearPosition: src.LandingGearPosition,
                         melLandingGearPosition: src.MelLandingGearPosition,
-                        landingAutoBrakes: src.AutoBrakes,
+                        autoBrakes: src.AutoBrakes,
                         melBrake: src.MelBrake
                     ));
 
@@ -164,12 +164,12 @@ namespace IxbeRio.ScapDrarevex.AutoMappers
             CreateMap<DrarevexQfuItem, ScapLdgRunwayData>(MemberList.None)
                 .ConstructUsing(src =>
                     new ScapLdgRunwayData(
-                        aerodromeIdFms: $"{src.RunwayIdentifier}{src.Ident}",
+                        runwayIdentification: $"{src.RunwayIdentifier}{src.Ident}",
                         elevation: src.ThresholdElevationInFeet,
-                        distance: src.LdaInMeters ?? 0,
-                        slopeGradientInPercent: src.SlopeInPercent,
-                        distanceInUnit: IxbeRio.ScapCommon.Scap.DistanceUnit.Meter,
-                        altitudeInUnit: IxbeRio.ScapCommon.Scap.AltitudeUnit.Feet
+                        lda: src.LdaInMeters ?? 0,
+                        runwaySlope: src.SlopeInPercent,
+                        distanceUnit: IxbeRio.ScapCommon.Scap.DistanceUnit.Meter,
+                        elevationUnit: IxbeRio.ScapCommon.Scap.AltitudeUnit.Feet
                     )
                     {
                         RunwayId = src.RunwayId,

@@ -103,6 +103,42 @@ public class AircraftDatabaseManager : DomainService, IAircraftDatabaseManager, 
     }
 
     /// <summary>
+    ///     获取机型数据库数据文件的本地完全路径
+    /// </summary>
+    /// <param name="acType">机型</param>
+    /// <param name="engineType">发动机类型</param>
+    /// <returns>机型数据库数据文件的本地完全路径</returns>
+    public async Task<string> GetEncodeZipFilePathAsync(AcType acType, EngineType engineType)
+    {
+        // The cache keeps the local paths per type pair; GetOrSaveDataFile writes a copy only when the local one
+        // is older than the record's last change.
+        var cacheItem = await _fullPathAircraftDatabaseCache.GetOrAddAsync(new FullPathAircraftDatabaseCacheKey(acType, engineType), async () =>
+        {
+            var aircraftDatabase = await FindAsync(acType, engineType).ConfigureAwait(false);
+
+            if (aircraftDatabase == null)
+            {
+                throw new BusinessException("ScapDrarevex:010001")
+                    .WithData("acType", acType.DisplayNameOrStringValue())
+                    .WithData("engineType", engineType.DisplayNameOrStringValue());
+            }
+
+            var lastModificationTime = aircraftDatabase.LastModificationTime ?? aircraftDatabase.CreationTime;
+
+            return new AircraftDatabaseCacheItem
+            {
+                AcType = acType,
+                EngineType = engineType,
+                IsEnabled = aircraftDatabase.IsEnabled,
+                ExecutableFile = await GetOrSaveDataFile(aircraftDatabase.Id, aircraftDatabase.ExecutableFile, lastModificationTime).ConfigureAwait(false),
+                EncodeZipFile = await GetOrSaveDataFile(aircraftDatabase.Id, aircraftDatabase.EncodeZipFile, lastModificationTime).ConfigureAwait(false)
+            };
+        }).ConfigureAwait(false);
+
+        return cacheItem.EncodeZipFile;
+    }
+
+    /// <summary>
     ///     移除所有文件
     /// </summary>
     /// <param name="aircraftDatabaseId">机型数据库业务标识</param>

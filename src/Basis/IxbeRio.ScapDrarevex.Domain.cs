@@ -21,6 +21,10 @@ namespace IxbeRio.ScapDrarevex.Basis
         Task<byte[]> GetExecutableFileBytesAsync(AcType acType, EngineType engineType);
         Task<byte[]> GetEncodeZipFileBytesAsync(AcType acType, EngineType engineType);
         /// <summary>
+        /// The local copy of the enabled database's data package, written from the stored blob when needed.
+        /// </summary>
+        Task<string> GetEncodeZipFilePathAsync(AcType acType, EngineType engineType);
+        /// <summary>
         /// Removes every file stored for this database id, not just one named file.
         /// </summary>
         Task RemoveAllBlobsAsync(Guid aircraftDatabaseId);

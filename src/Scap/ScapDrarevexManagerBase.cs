@@ -179,6 +179,8 @@ public abstract class ScapDrarevexManagerBase<TScapIn> : ScapManagerBase<TScapIn
         return computeLogFilePath;
     }
 
+    protected virtual bool ComputeLogFileExists(string computeLogFilePath) => File.Exists(computeLogFilePath);
+
     protected virtual string PrepareTlpDirectory(string workingDirectory)
     {
         var tlpDirectory = Path.Combine(workingDirectory, "Para", "TLP");

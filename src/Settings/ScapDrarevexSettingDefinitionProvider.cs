@@ -1,7 +1,6 @@
 using IxbeRio.ScapDrarevex.Localization;
 using Volo.Abp.Localization;
 using Volo.Abp.Settings;
-using Volo.Abp.Validation.StringValues;
 
 namespace IxbeRio.ScapDrarevex.Settings;
 

@@ -75,6 +75,14 @@ public class ScapWorkspaceManager : DomainService, IScapWorkspaceManager, ITrans
     }
 
     /// <summary>
+    /// The local path of the enabled aircraft database's data package.
+    /// </summary>
+    public Task<string> PrepareDrarevexDatabaseAsync(AcType acType, EngineType engineType)
+    {
+        return _aircraftDatabaseManager.GetEncodeZipFilePathAsync(acType, engineType);
+    }
+
+    /// <summary>
     /// Writes the vendor program into the working folder once and caches its path per aircraft and
     /// engine type.
     /// </summary>

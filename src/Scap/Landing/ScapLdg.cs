@@ -4,7 +4,6 @@ using IxbeRio.ScapCommon.Scap;
 using IxbeRio.ScapCommon.Scap.Data;
 using IxbeRio.ScapCommon.Scap.Interface;
 using IxbeRio.ScapCommon.Scap.Units;
-using IxbeRio.ScapCommon.Scap.Writer;
 using IxbeRio.ZmvbMissia.Extensions;
 
 namespace IxbeRio.ScapDrarevex.Scap.Landing;

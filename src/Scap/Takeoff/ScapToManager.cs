@@ -5,6 +5,7 @@ using System.Linq.Expressions;
 using System.Threading.Tasks;
 using Microsoft.Extensions.Logging;
 using IxbeRio.RunwayUtils;
+using IxbeRio.ScapDrarevex.Basis;
 using IxbeRio.ScapDrarevex.Scap.Data;
 using IxbeRio.ScapDrarevex.Takeoff;
 using IxbeRio.ScapCommon.Extensions;
@@ -13,6 +14,7 @@ using IxbeRio.ZmvbMissia.Extensions;
 using Volo.Abp;
 using Volo.Abp.DependencyInjection;
 using Volo.Abp.ObjectMapping;
+using Volo.Abp.Settings;
 
 namespace IxbeRio.ScapDrarevex.Scap.Takeoff;
 

@@ -1,6 +1,5 @@
 using System;
 using Volo.Abp.Caching;
-using IxbeRio.ScapDrarevex.Caching;
 using IxbeRio.ScapDrarevex.Scap;
 using Volo.Abp;
 using Volo.Abp.BlobStoring;

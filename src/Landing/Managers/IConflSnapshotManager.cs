@@ -1,0 +1,10 @@
+using System;
+using IxbeRio.EntitySnapshot.Manager;
+using IxbeRio.ScapDrarevex.Landing.Caching;
+using Volo.Abp.Domain.Services;
+
+namespace IxbeRio.ScapDrarevex.Landing.Managers;
+
+public interface IConflSnapshotManager : IAnchorEntitySnapshotManager<Confl, Guid, ConflCacheItem>, IDomainService
+{
+}

@@ -1,0 +1,5 @@
+&LDGPNT
+WINDCOMP={{ model.WindComponent }}
+ALTVALUE={{ model.AltitudeValue }}
+TEMPERATURE={{ model.Temperature }}
+/

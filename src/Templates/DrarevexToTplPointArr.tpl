@@ -1,0 +1,5 @@
+&TOPNT
+WINDCOMP={{ model.WindComponent }}
+ALTVALUE={{ model.AltitudeValue }}
+TEMPERATURE={{ model.Temperature }}
+/

@@ -1,0 +1,168 @@
+// Stands in for the maker's IxbeRio.ScapCommon library (turning case objects into the ScapCase model).
+using System.Globalization;
+using System.Reflection;
+using IxbeRio.ScapCommon.Attributes;
+using IxbeRio.ScapCommon.Data;
+using IxbeRio.ScapCommon.Scap.Interface;
+using IxbeRio.ScapCommon.Scap.ScapInterface;
+using IxbeRio.ScapCommon.Scap.Takeoff;
+
+namespace IxbeRio.ScapCommon.Extensions;
+
+public static class ScapCaseExtensions
+{
+    private const BindingFlags AnyInstance = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+    /// <summary>
+    /// Builds the case: ElementMap from the [ScapElement] properties of the root and of its parts
+    /// (its public properties holding an IHasScapItems or IHasScapElements), formatted with the
+    /// invariant culture, null values left out; ArrayMap with one array per part that implements
+    /// IHasScapItems and has at least one item: items from [ScapItem] and [ScapItemGetter]
+    /// properties (a getter wins over a plain item of the same index; enums as their number, nulls
+    /// left out), then the part's ScapItems replace items of the same position.
+    /// </summary>
+    public static ScapCase ToScapCase(this IScapCaseConvertible source, int number, int optionsTotalLineCount = 1)
+    {
+        ArgumentNullException.ThrowIfNull(source);
+
+        var scapCase = new ScapCase(number) { OptionsTotalLineCount = optionsTotalLineCount };
+
+        var members = new List<object> { source };
+        foreach (var property in source.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public))
+        {
+            if (property.GetIndexParameters().Length > 0 || property.PropertyType.IsValueType ||
+                property.PropertyType == typeof(string) || property.GetMethod == null)
+                continue;
+            var value = property.GetValue(source);
+            if (value is (IHasScapItems or IHasScapElements) && !members.Contains(value, ReferenceEqualityComparer.Instance))
+                members.Add(value);
+        }
+
+        foreach (var member in members)
+        {
+            AddElements(scapCase, member);
+            if (member is IHasScapItems hasItems)
+                AddArray(scapCase, hasItems);
+        }
+
+        return scapCase;
+    }
+
+    /// <summary>
+    /// When <paramref name="source"/>'s ArrayName is <paramref name="arrayName"/>, sets item
+    /// <paramref name="index"/> of its ScapItems to <paramref name="value"/> (replacing one of the
+    /// same position); otherwise leaves it unchanged. Returns <paramref name="source"/>.
+    /// </summary>
+    public static T WithArrayItem<T>(this T source, string arrayName, int index, double value)
+        where T : IHasScapItems
+    {
+        ArgumentNullException.ThrowIfNull(source);
+        if (!string.Equals(source.ArrayName, arrayName, StringComparison.Ordinal))
+            return source;
+
+        foreach (var old in source.ScapItems.Where(x => x.Position == index).ToList())
+            source.ScapItems.Remove(old);
+        source.ScapItems.Add(new ScapItem(index, value));
+        return source;
+    }
+
+    /// <summary>The obstacle array of the data (metres and feet); null or no obstacle gives an empty one.</summary>
+    public static ScapToObstacleData ToScapToObstacleData(this ObstacleData? obstacleData)
+    {
+        if (obstacleData?.Obstacles == null || obstacleData.Obstacles.Count == 0)
+            return new ScapToObstacleData();
+
+        return new ScapToObstacleData(
+            obstacleData.Obstacles.Where(o => o != null)
+                .Select(o => (o.DistanceFromRunwayEndInMeters, o.HeightInFeet)));
+    }
+
+    private static void AddElements(ScapCase scapCase, object member)
+    {
+        foreach (var property in member.GetType().GetProperties(AnyInstance))
+        {
+            var attribute = property.GetCustomAttribute<ScapElementAttribute>(true);
+            if (attribute == null || property.GetMethod == null || property.GetIndexParameters().Length > 0)
+                continue;
+
+            var value = property.GetValue(member);
+            if (value == null)
+                continue;
+
+            var text = string.Format(CultureInfo.InvariantCulture, attribute.Format, value);
+            scapCase.ElementMap[attribute.Name] = new ScapElement(attribute.Name, text);
+        }
+    }
+
+    private static void AddArray(ScapCase scapCase, IHasScapItems part)
+    {
+        var items = new SortedDictionary<int, object>();
+        var getters = new List<(int Index, object? Value)>();
+
+        foreach (var property in part.GetType().GetProperties(AnyInstance))
+        {
+            if (property.GetMethod == null || property.GetIndexParameters().Length > 0)
+                continue;
+
+            var item = property.GetCustomAttribute<ScapItemAttribute>(true);
+            var getter = property.GetCustomAttribute<ScapItemGetterAttribute>(true);
+            if (item == null && getter == null)
+                continue;
+
+            var value = ToItemValue(property.GetValue(part));
+            if (getter != null)
+                getters.Add((getter.Index, value));
+            else if (value != null)
+                items[item!.Index] = value;
+        }
+
+        // A getter wins over a plain item of the same index; a null getter value leaves the item out.
+        foreach (var (index, value) in getters)
+        {
+            if (value == null)
+                items.Remove(index);
+            else
+                items[index] = value;
+        }
+
+        foreach (var scapItem in part.ScapItems)
+        {
+            var value = ToItemValue(scapItem.Value);
+            if (value != null)
+                items[scapItem.Position] = value;
+        }
+
+        if (items.Count == 0)
+            return;
+
+        if (!scapCase.ArrayMap.TryGetValue(part.ArrayName, out var array))
+        {
+            array = new ScapArray(part.ArrayName);
+            scapCase.ArrayMap[part.ArrayName] = array;
+        }
+
+        foreach (var (index, value) in items)
+            array.ItemMap[index] = new ScapItem(index, value);
+
+        if (array.ItemMap.Count > items.Count)
+            array.ItemMap = array.ItemMap.OrderBy(x => x.Key).ToDictionary(x => x.Key, x => x.Value);
+    }
+
+    private static object? ToItemValue(object? value)
+    {
+        switch (value)
+        {
+            case null:
+                return null;
+            case Enum e:
+                var number = Convert.ToInt64(e, CultureInfo.InvariantCulture);
+                return number is >= int.MinValue and <= int.MaxValue ? (object)(int)number : number;
+            case float f:
+                return (double)f;
+            case decimal m:
+                return (double)m;
+            default:
+                return value;
+        }
+    }
+}

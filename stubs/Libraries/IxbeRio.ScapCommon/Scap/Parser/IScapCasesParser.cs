@@ -1,0 +1,17 @@
+// Stands in for the maker's IxbeRio.ScapCommon library (parser of the calculator's output text).
+using IxbeRio.ScapCommon.Scap.ScapInterface;
+
+namespace IxbeRio.ScapCommon.Scap.Parser;
+
+/// <summary>Turns the bytes the calculator wrote into cases.</summary>
+public interface IScapCasesParser
+{
+    List<ScapCase> Parse(byte[] scapTextBytes);
+
+    List<ScapCase> Parse(byte[] scapInTextBytes, byte[] extraScapTextBytes, byte[]? errorScapTextBytes = null);
+}
+
+/// <summary>The parser of the module <typeparamref name="TModule"/>.</summary>
+public interface IScapCasesParser<TModule> : IScapCasesParser
+{
+}
