@@ -139,15 +139,14 @@ namespace IxbeRio.ScapDrarevex.Scap.Takeoff
         {
             // An empty or whitespace identifier throws here, before any other field is set.
             RunwayIdentification = Check.NotNullOrWhiteSpace(runwayIdentification, nameof(runwayIdentification));
-            // Argument order here is (Unit.Altitude, altitudeUnit), the reverse of the program
-            // options class; the entered unit is the second argument.
-            Elevation = elevation.ConvertFromTo(Unit.Altitude, altitudeUnit);
+            // Converted from the entered unit into the ambient one, as in the program options class.
+            Elevation = elevation.ConvertFromTo(altitudeUnit, Unit.Altitude);
             DataType = dataType;
-            // The three lengths use the same argument order and distanceUnit, so they stay
-            // mutually consistent for WithRunwayDataType.
-            Tora = tora.ConvertFromTo(Unit.Distance, distanceUnit);
-            Asda = asda.ConvertFromTo(Unit.Distance, distanceUnit);
-            Toda = toda.ConvertFromTo(Unit.Distance, distanceUnit);
+            // The three lengths use the same distanceUnit, so they stay mutually consistent for
+            // WithRunwayDataType.
+            Tora = tora.ConvertFromTo(distanceUnit, Unit.Distance);
+            Asda = asda.ConvertFromTo(distanceUnit, Unit.Distance);
+            Toda = toda.ConvertFromTo(distanceUnit, Unit.Distance);
             RunwaySlope = runwaySlope;
             EntryAngle = entryAngle;
         }
