@@ -135,6 +135,14 @@ public class AircraftDatabaseManager : DomainService, IAircraftDatabaseManager, 
             };
         }).ConfigureAwait(false);
 
+        // A local copy removed after caching is written again.
+        if (!File.Exists(cacheItem.EncodeZipFile))
+        {
+            await _fullPathAircraftDatabaseCache.RemoveAsync(new FullPathAircraftDatabaseCacheKey(acType, engineType)).ConfigureAwait(false);
+
+            return await GetEncodeZipFilePathAsync(acType, engineType).ConfigureAwait(false);
+        }
+
         return cacheItem.EncodeZipFile;
     }
 
