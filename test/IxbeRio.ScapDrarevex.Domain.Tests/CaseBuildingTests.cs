@@ -1,6 +1,7 @@
 using IxbeRio.ScapCommon.Extensions;
 using IxbeRio.ScapCommon.Scap;
 using IxbeRio.ScapCommon.Scap.Interface;
+using IxbeRio.ScapCommon.Scap.Units;
 using IxbeRio.ScapDrarevex.Basis;
 using IxbeRio.ScapDrarevex.Landing;
 using IxbeRio.ScapDrarevex.Scap;
@@ -94,6 +95,25 @@ public class CaseBuildingTests : ScapDrarevexTestBase
             input.AssumedTemperatureInCelsius = assumed;
             var cases = await Get<IScapToManager>().MapToScapTosAsync(input, CaseSetup.WithObstacles(CaseSetup.Runway("09")));
             Assert.Equal(expected, cases[0].Xmet.Temperature);
+        }
+    }
+
+    [Fact]
+    public async Task Runway_lengths_and_elevation_are_written_in_the_ambient_units()
+    {
+        await CaseSetup.StoreTakeoffAsync(Application.ServiceProvider);
+        var feet = ScapUnit.Default;
+        feet.Distance = DistanceUnit.Foot;
+        feet.Altitude = AltitudeUnit.Meter;
+        using (AsyncLocalScapUnitAccessor.Instance.Change(feet))
+        {
+            var runway = CaseSetup.Runway("09");
+            runway.ThresholdElevationInFeet = 1000;
+            var cases = await Get<IScapToManager>().MapToScapTosAsync(CaseSetup.Input<ScapToInput>(), CaseSetup.WithObstacles(runway));
+
+            // 3000 m of TORA and 1000 ft of elevation, entered in metres and feet.
+            Assert.Equal(9842.52, CaseSetup.Item(cases[0], "RWYD", 3), 2);
+            Assert.Equal(304.8, CaseSetup.Item(cases[0], "RWYD", 1), 2);
         }
     }
 
