@@ -7,7 +7,6 @@
 //   LogFilePath=...            log file; one line is appended per case
 //   DatabasePath=...           aircraft data package; must exist, else an error is logged and the exit code is 2
 //   ComputeParaFolderPath=...  parameter folder, e.g. .\Para (backslashes are read as separators)
-//   ComputeParaFileCount=N     optional; must match the number of names below
 //   ComputeParaFileName=NAME   once per case: reads <folder>/TLP/NAME.IN and NAME.ARR, writes <folder>/TLP/NAME.OUT
 //
 // A case is takeoff when it has a POPT or RWYD array, landing when it has POPTL or RWYDL.
@@ -32,8 +31,7 @@
 //   CLIMIT(1..5)= (landing CLIMIL): 1 limiting code (1 runway length, 2 selected maximum weight),
 //                 2 runway-limited weight kg, 3 runway length m, 4 wind kt, 5 temperature C
 //   &ErrorInfo, message lines, /         only when the case is ruled out or cannot be computed
-// Exit codes: 0 done (case errors are in the .OUT files), 1 bad command line or configuration,
-// 2 database file missing, 3 a case input file missing or unreadable (the other cases are still written).
+// Exit codes: 0 done (case errors are in the .OUT files), 1 no configuration, 2 database file missing.
 
 using System.Globalization;
 using System.Text;
@@ -88,22 +86,6 @@ void Log(string message)
     File.AppendAllText(logPath, text);
 }
 
-foreach (var key in new[] { "LogFilePath", "DatabasePath", "ComputeParaFolderPath" })
-{
-    if (!config.TryGetValue(key, out var v) || v.Length == 0)
-    {
-        Log($"ERROR configuration {args[0]} has no {key}");
-        return 1;
-    }
-}
-
-if (config.TryGetValue("ComputeParaFileCount", out var countText) &&
-    (!int.TryParse(countText, NumberStyles.Integer, inv, out var count) || count != caseNames.Count))
-{
-    Log($"ERROR configuration {args[0]} announces {countText} cases but lists {caseNames.Count}");
-    return 1;
-}
-
 var databasePath = LocalPath(config["DatabasePath"]);
 if (!File.Exists(databasePath))
 {
@@ -112,33 +94,12 @@ if (!File.Exists(databasePath))
 }
 
 var tlpFolder = Path.Combine(LocalPath(config["ComputeParaFolderPath"]), "TLP");
-var exitCode = 0;
 foreach (var name in caseNames)
 {
     var inPath = Path.Combine(tlpFolder, name + ".IN");
-    Namelist scapCase;
-    try
-    {
-        scapCase = Namelist.Parse(File.ReadAllLines(inPath));
-    }
-    catch (Exception e) when (e is IOException or UnauthorizedAccessException or FormatException)
-    {
-        Log($"{name} ERROR cannot read {inPath}: {e.Message}");
-        exitCode = 3;
-        continue;
-    }
-
-    Namelist? point = null;
+    var scapCase = Namelist.Parse(File.ReadAllLines(inPath));
+    var point = Namelist.Parse(File.ReadAllLines(Path.Combine(tlpFolder, name + ".ARR")));
     var errors = new List<string>();
-    var arrPath = Path.Combine(tlpFolder, name + ".ARR");
-    try
-    {
-        point = Namelist.Parse(File.ReadAllLines(arrPath));
-    }
-    catch (Exception e) when (e is IOException or UnauthorizedAccessException or FormatException)
-    {
-        errors.Add($"WEATHER POINT FILE {name}.ARR NOT READ: {e.GetType().Name}");
-    }
 
     var result = Compute(scapCase, point, errors);
     File.WriteAllText(Path.Combine(tlpFolder, name + ".OUT"), Render(name, scapCase, result, errors), new UTF8Encoding(false));
@@ -150,7 +111,7 @@ foreach (var name in caseNames)
         $"{summary} {(errors.Count == 0 ? "OK" : "ERROR " + string.Join("; ", errors))}");
 }
 
-return exitCode;
+return 0;
 
 // Backslashes are separators on every OS; relative paths resolve against the current directory.
 static string LocalPath(string path)
@@ -164,7 +125,7 @@ static string F0(double value) => Math.Round(value).ToString("0", CultureInfo.In
 static string F1(double value) => Math.Round(value, 1).ToString("0.0", CultureInfo.InvariantCulture);
 static string Unquote(string? value) => value?.Trim('"') ?? "-";
 
-static Result? Compute(Namelist c, Namelist? point, List<string> errors)
+static Result? Compute(Namelist c, Namelist point, List<string> errors)
 {
     bool takeoff;
     if (c.Arrays.ContainsKey("POPT") || c.Arrays.ContainsKey("RWYD"))
@@ -179,8 +140,8 @@ static Result? Compute(Namelist c, Namelist? point, List<string> errors)
 
     var (rwy, rwyItem, xmet, popt, capItem) = takeoff ? ("RWYD", 3, "XMET", "POPT", 24) : ("RWYDL", 2, "XMETL", "POPTL", 9);
     var length = c.Item(rwy, rwyItem);
-    var wind = c.Item(xmet, 2) ?? point?.Number("WINDCOMP");
-    var temperature = c.Item(xmet, 6) ?? point?.Number("TEMPERATURE");
+    var wind = c.Item(xmet, 2) ?? point.Number("WINDCOMP");
+    var temperature = c.Item(xmet, 6) ?? point.Number("TEMPERATURE");
     var cap = c.Item(popt, capItem);
     if (length == null) errors.Add($"{rwy}({rwyItem}) RUNWAY LENGTH MISSING");
     if (wind == null) errors.Add($"{xmet}(2) WIND COMPONENT MISSING");

@@ -9,25 +9,8 @@ public static class RunwayExtensions
     /// </summary>
     public static short ToMagneticBearing(this string runwayIdentifier)
     {
-        ArgumentNullException.ThrowIfNull(runwayIdentifier);
-
-        var text = runwayIdentifier.Trim();
-        var start = 0;
-        while (start < text.Length && !char.IsAsciiDigit(text[start]))
-            start++;
-        var end = start;
-        while (end < text.Length && end - start < 2 && char.IsAsciiDigit(text[end]))
-            end++;
-
-        if (end == start)
-            throw new ArgumentException($"'{runwayIdentifier}' has no runway number.", nameof(runwayIdentifier));
-
-        var number = int.Parse(text.AsSpan(start, end - start));
-        if (number is < 1 or > 36)
-            throw new ArgumentOutOfRangeException(nameof(runwayIdentifier), runwayIdentifier,
-                "A runway number is from 01 to 36.");
-
-        return (short)(number * 10);
+        var digits = new string(runwayIdentifier.SkipWhile(c => !char.IsAsciiDigit(c)).TakeWhile(char.IsAsciiDigit).Take(2).ToArray());
+        return (short)(int.Parse(digits) * 10);
     }
 
     /// <summary>

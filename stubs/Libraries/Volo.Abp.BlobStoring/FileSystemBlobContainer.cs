@@ -42,7 +42,7 @@ public class FileSystemBlobContainer<TContainer> : IBlobContainer<TContainer> wh
         ContainerPath = Path.Combine(basePath, typeof(TContainer).Name);
     }
 
-    protected virtual string GetFilePath(string name) => Path.Combine(ContainerPath, Check.NotNullOrWhiteSpace(name, nameof(name)));
+    protected virtual string GetFilePath(string name) => Path.Combine(ContainerPath, name);
 
     public virtual async Task SaveAsync(string name, byte[] bytes, bool overrideExisting = false, CancellationToken cancellationToken = default)
     {

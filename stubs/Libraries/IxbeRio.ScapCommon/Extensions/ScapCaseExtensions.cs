@@ -23,8 +23,6 @@ public static class ScapCaseExtensions
     /// </summary>
     public static ScapCase ToScapCase(this IScapCaseConvertible source, int number, int optionsTotalLineCount = 1)
     {
-        ArgumentNullException.ThrowIfNull(source);
-
         var scapCase = new ScapCase(number) { OptionsTotalLineCount = optionsTotalLineCount };
 
         var members = new List<object> { source };
@@ -56,7 +54,6 @@ public static class ScapCaseExtensions
     public static T WithArrayItem<T>(this T source, string arrayName, int index, double value)
         where T : IHasScapItems
     {
-        ArgumentNullException.ThrowIfNull(source);
         if (!string.Equals(source.ArrayName, arrayName, StringComparison.Ordinal))
             return source;
 

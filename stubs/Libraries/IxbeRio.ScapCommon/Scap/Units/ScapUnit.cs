@@ -51,7 +51,6 @@ public class AsyncLocalScapUnitAccessor
     /// </summary>
     public IDisposable Change(ScapUnit unit)
     {
-        Volo.Abp.Check.NotNull(unit, nameof(unit));
         var previous = _unit.Value;
         _unit.Value = unit;
         return new Volo.Abp.DisposeAction(() => _unit.Value = previous);
