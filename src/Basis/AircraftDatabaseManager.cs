@@ -123,15 +123,15 @@ public class AircraftDatabaseManager : DomainService, IAircraftDatabaseManager, 
                     .WithData("engineType", engineType.DisplayNameOrStringValue());
             }
 
-            var lastModificationTime = aircraftDatabase.LastModificationTime ?? aircraftDatabase.CreationTime;
-
+            // The executable is written by the workspace into the working folder, so only the data package is
+            // copied here.
             return new AircraftDatabaseCacheItem
             {
                 AcType = acType,
                 EngineType = engineType,
                 IsEnabled = aircraftDatabase.IsEnabled,
-                ExecutableFile = await GetOrSaveDataFile(aircraftDatabase.Id, aircraftDatabase.ExecutableFile, lastModificationTime).ConfigureAwait(false),
-                EncodeZipFile = await GetOrSaveDataFile(aircraftDatabase.Id, aircraftDatabase.EncodeZipFile, lastModificationTime).ConfigureAwait(false)
+                EncodeZipFile = await GetOrSaveDataFile(aircraftDatabase.Id, aircraftDatabase.EncodeZipFile,
+                    aircraftDatabase.LastModificationTime ?? aircraftDatabase.CreationTime).ConfigureAwait(false)
             };
         }).ConfigureAwait(false);
 
