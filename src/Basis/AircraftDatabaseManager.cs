@@ -314,9 +314,8 @@ public class AircraftDatabaseManager : DomainService, IAircraftDatabaseManager, 
             return;
         }
 
-        // The path is computed with no base folder given, unlike GetOrSaveDataFile, which passes
-        // its own Blobs folder.
-        var fullPath = _blobFilePathCalculator.Calculate<ScapDrarevexContainer>(aircraftDatabaseId, blobName, null, true);
+        // The path is computed under the same Blobs folder that GetOrSaveDataFile writes to.
+        var fullPath = _blobFilePathCalculator.Calculate<ScapDrarevexContainer>(aircraftDatabaseId, blobName, Path.Combine(PrepareDrarevexCommonDirectory(), "Blobs"), true);
 
         FileHelper.DeleteIfExists(fullPath);
     }

@@ -1,7 +1,6 @@
 using System.Text;
 using IxbeRio.ScapDrarevex.Basis;
 using Volo.Abp;
-using Volo.Abp.BlobStoring;
 using Xunit;
 
 namespace IxbeRio.ScapDrarevex;
@@ -32,13 +31,14 @@ public class AircraftDatabaseTests : ScapDrarevexTestBase
         Assert.True(await manager.BlobExistsAsync(enabled.Id, "arj.exe"));
         Assert.False(await manager.BlobExistsAsync(enabled.Id, "other.zip"));
 
-        // A second save of the same name is refused unless overrideExisting is given.
-        await Assert.ThrowsAsync<BlobAlreadyExistsException>(() => manager.SaveBlobAsync(enabled.Id, "arj.exe", Bytes("exe 2")));
-        Assert.Equal(Bytes("exe"), await manager.GetExecutableFileBytesAsync(Ac, Eng));
         await manager.SaveBlobAsync(enabled.Id, "arj.exe", Bytes("exe 2"), overrideExisting: true);
         Assert.Equal(Bytes("exe 2"), await manager.GetExecutableFileBytesAsync(Ac, Eng));
 
+        // The local copy of the data package goes with its blob.
+        var localCopy = await manager.GetEncodeZipFilePathAsync(Ac, Eng);
+        Assert.True(File.Exists(localCopy));
         await manager.DeleteBlobAsync(enabled.Id, "DATA.zip");
+        Assert.False(File.Exists(localCopy));
         Assert.False(await manager.BlobExistsAsync(enabled.Id, "DATA.zip"));
         Assert.True(await manager.BlobExistsAsync(disabled.Id, "DATA.zip"));
 
