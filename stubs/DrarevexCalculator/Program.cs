@@ -7,12 +7,12 @@
 //   LogFilePath=...            log file; one line is appended per case
 //   DatabasePath=...           aircraft data package; must exist, else an error is logged and the exit code is 2
 //   ComputeParaFolderPath=...  parameter folder, e.g. .\Para (backslashes are read as separators)
-//   ComputeParaFileName=NAME   once per case: reads <folder>/TLP/NAME.IN and NAME.ARR, writes <folder>/TLP/NAME.OUT
+//   ComputeParaFileName=NAME   once per case: reads <folder>/TLP/NAME.IN, writes <folder>/TLP/NAME.OUT
 //
-// A case is takeoff when it has a POPT or RWYD array, landing when it has POPTL or RWYDL.
+// A case is takeoff when it has a POPT array, else landing.
 // Formula, with the case's own values (L runway length in m, W wind component in kt with headwind
-// positive, T temperature in degrees C, CAP selected maximum computational weight in kg; W and T come from
-// the .ARR weather point when the case has no XMET/XMETL item for them; no cap when CAP is missing or 0):
+// positive, T temperature in degrees C, CAP selected maximum computational weight in kg; no cap when CAP is
+// missing or 0):
 //   wind term  = 100 * W for a headwind, 500 * W for a tailwind (W < 0)
 //   Takeoff:   L = RWYD(3) TORA, W = XMET(2), T = XMET(6), CAP = POPT(24)
 //              RWYW = 12 * L + wind term - 250 * max(0, T - 15)      runway-limited weight, kg
@@ -30,7 +30,7 @@
 //   MTOW V1CAS VRCAS V2CAS | KG KT KT KT | values     (landing: MLW VREF VAPP | KG KT KT | values)
 //   CLIMIT(1..5)= (landing CLIMIL): 1 limiting code (1 runway length, 2 selected maximum weight),
 //                 2 runway-limited weight kg, 3 runway length m, 4 wind kt, 5 temperature C
-//   &ErrorInfo, message lines, /         only when the case is ruled out or cannot be computed
+//   &ErrorInfo, message lines, /         only when the case is ruled out
 // Exit codes: 0 done (case errors are in the .OUT files), 1 no configuration, 2 database file missing.
 
 using System.Globalization;
@@ -98,15 +98,12 @@ foreach (var name in caseNames)
 {
     var inPath = Path.Combine(tlpFolder, name + ".IN");
     var scapCase = Namelist.Parse(File.ReadAllLines(inPath));
-    var point = Namelist.Parse(File.ReadAllLines(Path.Combine(tlpFolder, name + ".ARR")));
     var errors = new List<string>();
 
-    var result = Compute(scapCase, point, errors);
+    var result = Compute(scapCase, errors);
     File.WriteAllText(Path.Combine(tlpFolder, name + ".OUT"), Render(name, scapCase, result, errors), new UTF8Encoding(false));
 
-    var summary = result == null
-        ? "NOT COMPUTED"
-        : $"{(result.Takeoff ? "TAKEOFF MTOW" : "LANDING MLW")} {F0(result.Weight)} KG";
+    var summary = $"{(result.Takeoff ? "TAKEOFF MTOW" : "LANDING MLW")} {F0(result.Weight)} KG";
     Log($"{name} APTIDT {Unquote(scapCase.Element("APTIDT"))} RWYNBR {Unquote(scapCase.Element("RWYNBR"))} " +
         $"{summary} {(errors.Count == 0 ? "OK" : "ERROR " + string.Join("; ", errors))}");
 }
@@ -125,74 +122,54 @@ static string F0(double value) => Math.Round(value).ToString("0", CultureInfo.In
 static string F1(double value) => Math.Round(value, 1).ToString("0.0", CultureInfo.InvariantCulture);
 static string Unquote(string? value) => value?.Trim('"') ?? "-";
 
-static Result? Compute(Namelist c, Namelist point, List<string> errors)
+static Result Compute(Namelist c, List<string> errors)
 {
-    bool takeoff;
-    if (c.Arrays.ContainsKey("POPT") || c.Arrays.ContainsKey("RWYD"))
-        takeoff = true;
-    else if (c.Arrays.ContainsKey("POPTL") || c.Arrays.ContainsKey("RWYDL"))
-        takeoff = false;
-    else
-    {
-        errors.Add("CASE HAS NEITHER POPT NOR POPTL: NOT A TAKEOFF OR LANDING CASE");
-        return null;
-    }
-
+    var takeoff = c.Arrays.ContainsKey("POPT");
     var (rwy, rwyItem, xmet, popt, capItem) = takeoff ? ("RWYD", 3, "XMET", "POPT", 24) : ("RWYDL", 2, "XMETL", "POPTL", 9);
-    var length = c.Item(rwy, rwyItem);
-    var wind = c.Item(xmet, 2) ?? point.Number("WINDCOMP");
-    var temperature = c.Item(xmet, 6) ?? point.Number("TEMPERATURE");
+    var length = c.Item(rwy, rwyItem)!.Value;
+    var wind = c.Item(xmet, 2)!.Value;
+    var temperature = c.Item(xmet, 6)!.Value;
     var cap = c.Item(popt, capItem);
-    if (length == null) errors.Add($"{rwy}({rwyItem}) RUNWAY LENGTH MISSING");
-    if (wind == null) errors.Add($"{xmet}(2) WIND COMPONENT MISSING");
-    if (temperature == null) errors.Add($"{xmet}(6) TEMPERATURE MISSING");
-    if (length == null || wind == null || temperature == null)
-        return null;
 
-    var windTerm = (wind.Value < 0 ? 500 : 100) * wind.Value;
+    var windTerm = (wind < 0 ? 500 : 100) * wind;
     var runwayWeight = takeoff
-        ? 12 * length.Value + windTerm - 250 * Math.Max(0, temperature.Value - 15)
-        : 13 * length.Value + windTerm - 200 * Math.Max(0, temperature.Value - 15);
+        ? 12 * length + windTerm - 250 * Math.Max(0, temperature - 15)
+        : 13 * length + windTerm - 200 * Math.Max(0, temperature - 15);
     var capped = cap is > 0 && cap.Value < runwayWeight;
     var weight = Math.Max(0, capped ? cap!.Value : runwayWeight);
     var floor = takeoff ? 25000 : 20000;
     if (runwayWeight < floor)
-        errors.Add($"RUNWAY TOO SHORT: {(takeoff ? "TORA" : "LDA")} {F0(length.Value)} M GIVES {F0(runwayWeight)} KG, BELOW THE {floor} KG FLOOR");
+        errors.Add($"RUNWAY TOO SHORT: {(takeoff ? "TORA" : "LDA")} {F0(length)} M GIVES {F0(runwayWeight)} KG, BELOW THE {floor} KG FLOOR");
 
     double[] speeds = takeoff
         ? [90 + 0.9 * weight / 1000 - 4, 90 + 0.9 * weight / 1000, 90 + 0.9 * weight / 1000 + 6]
         : [80 + weight / 1000, 80 + weight / 1000 + 5];
-    return new Result(takeoff, weight, speeds, capped ? 2 : 1, runwayWeight, length.Value, wind.Value, temperature.Value);
+    return new Result(takeoff, weight, speeds, capped ? 2 : 1, runwayWeight, length, wind, temperature);
 }
 
-static string Render(string name, Namelist c, Result? r, List<string> errors)
+static string Render(string name, Namelist c, Result r, List<string> errors)
 {
     var sb = new StringBuilder();
-    sb.Append("! DrarevexCalculator stand-in output of ").Append(name)
-        .Append(r == null ? "" : r.Takeoff ? " (takeoff)" : " (landing)").Append('\n');
+    sb.Append("! DrarevexCalculator stand-in output of ").Append(name).Append(r.Takeoff ? " (takeoff)" : " (landing)").Append('\n');
     foreach (var element in new[] { "APTIDT", "RWYNBR", "MISCLA" })
     {
         var value = c.Element(element);
         if (value != null) sb.Append(element).Append('=').Append(value).Append('\n');
     }
 
-    if (r != null)
-    {
-        sb.Append(r.Takeoff ? "MTOW V1CAS VRCAS V2CAS\nKG KT KT KT\n" : "MLW VREF VAPP\nKG KT KT\n");
-        sb.Append(F0(r.Weight));
-        foreach (var speed in r.Speeds) sb.Append(' ').Append(F1(speed));
-        sb.Append('\n');
-        var array = r.Takeoff ? "CLIMIT" : "CLIMIL";
-        double[] items = [r.LimitCode, Math.Round(r.RunwayWeight), r.Length, r.Wind, r.Temperature];
-        for (var i = 0; i < items.Length; i++)
-            sb.Append(array).Append('(').Append(i + 1).Append(")=").Append(items[i].ToString("R", CultureInfo.InvariantCulture)).Append('\n');
-    }
+    sb.Append(r.Takeoff ? "MTOW V1CAS VRCAS V2CAS\nKG KT KT KT\n" : "MLW VREF VAPP\nKG KT KT\n");
+    sb.Append(F0(r.Weight));
+    foreach (var speed in r.Speeds) sb.Append(' ').Append(F1(speed));
+    sb.Append('\n');
+    var array = r.Takeoff ? "CLIMIT" : "CLIMIL";
+    double[] items = [r.LimitCode, Math.Round(r.RunwayWeight), r.Length, r.Wind, r.Temperature];
+    for (var i = 0; i < items.Length; i++)
+        sb.Append(array).Append('(').Append(i + 1).Append(")=").Append(items[i].ToString("R", CultureInfo.InvariantCulture)).Append('\n');
 
     if (errors.Count > 0)
     {
         sb.Append("&ErrorInfo\n");
-        // Message lines hold no '=' and no '!', so the parser takes them as they are.
-        foreach (var error in errors) sb.Append(error.Replace('=', ':').Replace('!', '.')).Append('\n');
+        foreach (var error in errors) sb.Append(error).Append('\n');
         sb.Append("/\n");
     }
 
@@ -203,7 +180,7 @@ record Result(bool Takeoff, double Weight, double[] Speeds, int LimitCode, doubl
     double Wind, double Temperature);
 
 // A namelist file: "&NAME" opens a block, "/" closes it, "NAME(i)=number" is an array item, "NAME=value" an
-// element (value kept as written, quotes included); '!' outside quotes starts a comment.
+// element (value kept as written, quotes included); '!' starts a comment.
 class Namelist
 {
     public Dictionary<string, Dictionary<int, double>> Arrays { get; } = new(StringComparer.OrdinalIgnoreCase);
@@ -214,12 +191,6 @@ class Namelist
 
     public string? Element(string name) => Elements.GetValueOrDefault(name);
 
-    public double? Number(string name) =>
-        Elements.TryGetValue(name, out var text) &&
-        double.TryParse(text.Trim('"'), NumberStyles.Float, CultureInfo.InvariantCulture, out var value)
-            ? value
-            : null;
-
     public static Namelist Parse(IEnumerable<string> lines)
     {
         var result = new Namelist();
@@ -227,7 +198,8 @@ class Namelist
         foreach (var rawLine in lines)
         {
             lineNumber++;
-            var line = StripComment(rawLine).Trim();
+            var bang = rawLine.IndexOf('!');
+            var line = (bang == -1 ? rawLine : rawLine[..bang]).Trim();
             if (line.Length == 0 || line[0] == '&' || line[0] == '/')
                 continue;
             var eq = line.IndexOf('=');
@@ -254,17 +226,5 @@ class Namelist
         }
 
         return result;
-    }
-
-    static string StripComment(string line)
-    {
-        var quoted = false;
-        for (var i = 0; i < line.Length; i++)
-        {
-            if (line[i] == '"') quoted = !quoted;
-            else if (line[i] == '!' && !quoted) return line[..i];
-        }
-
-        return line;
     }
 }

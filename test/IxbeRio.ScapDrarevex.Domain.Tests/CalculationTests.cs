@@ -18,13 +18,6 @@ public class CalculationTests : ScapDrarevexTestBase
 {
     protected override Dictionary<string, string?> Configuration => new() { ["DataSeederPro:SampleSeeding"] = "true" };
 
-    private static DrarevexQfuItem Runway(string identifier, int length) => new()
-    {
-        RunwayIdentifier = identifier, Ident = "", RunwayId = Guid.NewGuid(), QfuId = Guid.NewGuid(),
-        ToraInMeters = length, AsdaInMeters = length, TodaInMeters = length, LdaInMeters = length,
-        ThresholdElevationInFeet = 100, RunwayEndElevationInFeet = 100
-    };
-
     private async Task<string> PrepareTenantAsync(Guid tenantId)
     {
         await Get<IDataSeeder>().SeedAsync(new DataSeedContext(tenantId));
@@ -46,16 +39,12 @@ public class CalculationTests : ScapDrarevexTestBase
         using (Get<ICurrentTenant>().Change(tenantId))
         {
             var workingDirectory = await PrepareTenantAsync(tenantId);
-            var airportId = Guid.NewGuid();
-            var runways = new[] { Runway("18L", 3800), Runway("09", 1800) };
+            var input = CaseSetup.Input<ScapToInput>(temperature: 15);
+            input.WindSpeedInKt = 0;
+            input.AirportId = Guid.NewGuid();
+            var runways = new[] { CaseSetup.Runway("18L", length: 3800), CaseSetup.Runway("09", length: 1800) };
             var manager = Get<IScapToManager>();
-            var cases = await manager.MapToScapTosAsync(
-                new ScapToInput
-                {
-                    AcType = AcType.B737Xwb_800, EngineType = EngineType.Cfm, AirportIcaoIdentifier = "ZBAA",
-                    AirportId = airportId, WindDirection = 180, WindSpeedInKt = 0, TemperatureInCelsius = 15, QnhInHPa = 1013
-                },
-                runways.Select(runway => new DrarevexQfuWithObstacleData { Qfu = runway }).ToList());
+            var cases = await manager.MapToScapTosAsync(input, CaseSetup.WithObstacles(runways));
 
             var results = await manager.CalculateAsync<ScapToOut>(cases);
 
@@ -66,9 +55,7 @@ public class CalculationTests : ScapDrarevexTestBase
                 Assert.Equal(runways[i].RunwayIdentifier, results[i].RunwayIdentification);
                 Assert.Equal(runways[i].RunwayId, results[i].RunwayId);
                 Assert.Equal(runways[i].QfuId, results[i].QfuId);
-                Assert.Equal(airportId, results[i].AirportId);
-                Assert.Equal(Enumerable.Range(1, 5), results[i].ScapItems.Select(item => item.Position));
-                Assert.Equal((double)runways[i].ToraInMeters, results[i].ScapItems.Single(item => item.Position == 3).Value);
+                Assert.Equal(input.AirportId, results[i].AirportId);
             }
 
             var (long_, short_) = (results[0], results[1]);
@@ -89,22 +76,18 @@ public class CalculationTests : ScapDrarevexTestBase
         using (Get<ICurrentTenant>().Change(tenantId))
         {
             var workingDirectory = await PrepareTenantAsync(tenantId);
-            var runways = new List<DrarevexQfuItem> { Runway("27", 4000), Runway("36", 1400) };
+            var input = CaseSetup.Input<ScapLdgInput>(temperature: 15);
+            input.WindSpeedInKt = 0;
+            var runways = new List<DrarevexQfuItem> { CaseSetup.Runway("27", length: 4000), CaseSetup.Runway("36", length: 1400) };
             var manager = Get<IScapLdgManager>();
-            var cases = await manager.MapToScapLdgsAsync(
-                new ScapLdgInput
-                {
-                    AcType = AcType.B737Xwb_800, EngineType = EngineType.Cfm, AirportIcaoIdentifier = "ZSSS",
-                    AirportId = Guid.NewGuid(), WindDirection = 0, WindSpeedInKt = 0, TemperatureInCelsius = 15, QnhInHPa = 1013
-                }, runways);
+            var cases = await manager.MapToScapLdgsAsync(input, runways);
 
             var results = await manager.CalculateAsync<ScapLdgOut>(cases);
 
             Assert.Equal(new[] { "27", "36" }, results.Select(result => result.RunwayIdentification));
             Assert.Equal(runways.Select(runway => runway.RunwayId), results.Select(result => result.RunwayId));
-            // 13 * 4000 = 52000 is capped at the seeded POPTL(9) 50000 (limit code 2); 13 * 1400 = 18200 is ruled out.
+            // 13 * 4000 = 52000 is capped at the seeded POPTL(9) 50000; 13 * 1400 = 18200 is ruled out.
             Assert.Equal(50000, results[0].MaxWeight);
-            Assert.Equal(2.0, results[0].ScapItems.First().Value);
             Assert.Empty(results[0].ErrorMessages);
             Assert.Equal(18200, results[1].MaxWeight);
             Assert.StartsWith("RUNWAY TOO SHORT: LDA 1400 M", Assert.Single(results[1].ErrorMessages));

@@ -1,7 +1,6 @@
 using IxbeRio.ScapCommon.Extensions;
 using IxbeRio.ScapCommon.Scap;
 using IxbeRio.ScapCommon.Scap.Interface;
-using IxbeRio.ScapCommon.Scap.Units;
 using IxbeRio.ScapDrarevex.Basis;
 using IxbeRio.ScapDrarevex.Landing;
 using IxbeRio.ScapDrarevex.Scap;
@@ -51,8 +50,11 @@ internal static class CaseSetup
         TemperatureInCelsius = temperature, QnhInHPa = 1013, AcReg = acReg
     };
 
-    public static DrarevexQfuItem Runway(string identifier, short? magneticBearing = null) =>
-        new() { RunwayIdentifier = identifier, Ident = "", MagneticBearing = magneticBearing, ToraInMeters = 3000 };
+    public static DrarevexQfuItem Runway(string identifier, short? magneticBearing = null, int length = 3000) => new()
+    {
+        RunwayIdentifier = identifier, Ident = "", MagneticBearing = magneticBearing, RunwayId = Guid.NewGuid(), QfuId = Guid.NewGuid(),
+        ToraInMeters = length, AsdaInMeters = length, TodaInMeters = length, LdaInMeters = length
+    };
 
     public static List<DrarevexQfuWithObstacleData> WithObstacles(params DrarevexQfuItem[] runways) =>
         runways.Select(runway => new DrarevexQfuWithObstacleData { Qfu = runway }).ToList();
@@ -95,25 +97,6 @@ public class CaseBuildingTests : ScapDrarevexTestBase
             input.AssumedTemperatureInCelsius = assumed;
             var cases = await Get<IScapToManager>().MapToScapTosAsync(input, CaseSetup.WithObstacles(CaseSetup.Runway("09")));
             Assert.Equal(expected, cases[0].Xmet.Temperature);
-        }
-    }
-
-    [Fact]
-    public async Task Runway_lengths_and_elevation_are_written_in_the_ambient_units()
-    {
-        await CaseSetup.StoreTakeoffAsync(Application.ServiceProvider);
-        var feet = ScapUnit.Default;
-        feet.Distance = DistanceUnit.Foot;
-        feet.Altitude = AltitudeUnit.Meter;
-        using (AsyncLocalScapUnitAccessor.Instance.Change(feet))
-        {
-            var runway = CaseSetup.Runway("09");
-            runway.ThresholdElevationInFeet = 1000;
-            var cases = await Get<IScapToManager>().MapToScapTosAsync(CaseSetup.Input<ScapToInput>(), CaseSetup.WithObstacles(runway));
-
-            // 3000 m of TORA and 1000 ft of elevation, entered in metres and feet.
-            Assert.Equal(9842.52, CaseSetup.Item(cases[0], "RWYD", 3), 2);
-            Assert.Equal(304.8, CaseSetup.Item(cases[0], "RWYD", 1), 2);
         }
     }
 

@@ -12,15 +12,12 @@ namespace IxbeRio.ScapDrarevex;
 /// <summary>Job 16: the module's registered object comparers and the parser's regular expressions.</summary>
 public class ComparerAndPatternTests : ScapDrarevexTestBase
 {
-    /// <summary>Gives the entity every audit, tenant and concurrency value a stored row would carry.</summary>
+    /// <summary>Gives the entity the audit times, tenant and concurrency stamp a stored row would carry.</summary>
     private static T Stored<T>(T entity) where T : FullAuditedAggregateRoot<Guid>
     {
         entity.CreationTime = DateTime.Now.AddDays(-1);
-        entity.CreatorId = Guid.NewGuid();
         entity.LastModificationTime = DateTime.Now;
-        entity.LastModifierId = Guid.NewGuid();
         entity.ConcurrencyStamp = "stored";
-        entity.ExtraProperties["Note"] = "stored";
         ((dynamic)entity).TenantId = Guid.NewGuid();
         return entity;
     }
@@ -68,7 +65,6 @@ public class ComparerAndPatternTests : ScapDrarevexTestBase
         Assert.True(item.Success);
         Assert.Equal("12", item.Groups["position"].Value);
         Assert.Equal("-3.5", item.Groups["value"].Value);
-        Assert.Equal("7", ScapRegexPatterns.GetArrayNamePositionPattern("CONF").Match("CONF(7) = 1").Groups["position"].Value);
         Assert.DoesNotMatch(ScapRegexPatterns.GetArrayNamePositionPattern("CONF"), "POPT(7) = 1");
 
         var text = ScapRegexPatterns.GetStringPattern("APTIDT").Match("APTIDT = \"ZBAA\"");

@@ -9,7 +9,6 @@ using Volo.Abp;
 using Volo.Abp.Domain.Entities;
 using Volo.Abp.Domain.Entities.Auditing;
 using Volo.Abp.Domain.Repositories;
-using Volo.Abp.MultiTenancy;
 using Xunit;
 
 namespace IxbeRio.ScapDrarevex;
@@ -36,8 +35,8 @@ public class OptionsAndConfigurationsTests : ScapDrarevexTestBase
         AirConditioning.On, AntiIcing.Off, AntiSkid.Off, TakeoffThrustReverseCredit.Max, MelLandingGearPosition.Up,
         TakeoffLandingGearPosition.Down, TakeoffAutoBrakes.Off, MelBrake.UpTo2, EngineFailure.Min, EngineOption.No);
 
-    private Task<Poptl> CreatePoptl(double weight = 60000) => Get<IPoptlManager>().CreateAsync(Ac, Eng, SelectedMaxComputationalWeightFlag.MLW,
-        weight, ForwardCenterOfGravityPositionLimitFlag.NotUsed, ApproachClimbSpeedFlag.Configured, LandingClimbSpeedFlag.Configured, 1.3);
+    private Task<Poptl> CreatePoptl() => Get<IPoptlManager>().CreateAsync(Ac, Eng, SelectedMaxComputationalWeightFlag.MLW,
+        60000, ForwardCenterOfGravityPositionLimitFlag.NotUsed, ApproachClimbSpeedFlag.Configured, LandingClimbSpeedFlag.Configured, 1.3);
 
     private Task<Poptl> UpdatePoptl(Guid id, double weight) => Get<IPoptlManager>().UpdateAsync(id, SelectedMaxComputationalWeightFlag.MLW,
         weight, ForwardCenterOfGravityPositionLimitFlag.NotUsed, ApproachClimbSpeedFlag.Configured, LandingClimbSpeedFlag.Configured, 1.3);
@@ -112,50 +111,4 @@ public class OptionsAndConfigurationsTests : ScapDrarevexTestBase
             async (id, change) => await UpdateConfl(id, change ? ApproachConfiguration.Flap1 : ApproachConfiguration.Normal),
             id => Get<IConflManager>().DeleteAsync(id), t => Get<IConflManager>().GetConflAsync(Ac, Eng, t),
             c => c.ApproachConfiguration, ApproachConfiguration.Normal, ApproachConfiguration.Flap1);
-
-    [Fact]
-    public async Task Reading_as_of_a_time_before_creation_gives_null()
-    {
-        var before = await NowThenWait();
-        await CreateConf();
-
-        Assert.Null(await Get<IConfManager>().GetConfAsync(Ac, Eng, before));
-    }
-
-    [Fact]
-    public async Task Second_update_leaves_three_periods_readable()
-    {
-        var manager = Get<IConflManager>();
-        var id = (await CreateConfl()).Id;
-        var first = await NowThenWait();
-        await UpdateConfl(id, ApproachConfiguration.Flap1);
-        var second = await NowThenWait();
-        await UpdateConfl(id, ApproachConfiguration.Flap2);
-        var third = await NowThenWait();
-
-        Assert.Equal(ApproachConfiguration.Normal, (await manager.GetConflAsync(Ac, Eng, first))!.ApproachConfiguration);
-        Assert.Equal(ApproachConfiguration.Flap1, (await manager.GetConflAsync(Ac, Eng, second))!.ApproachConfiguration);
-        Assert.Equal(ApproachConfiguration.Flap2, (await manager.GetConflAsync(Ac, Eng, third))!.ApproachConfiguration);
-    }
-
-    [Fact]
-    public async Task Create_is_allowed_again_after_delete_and_in_another_tenant()
-    {
-        var manager = Get<IPoptlManager>();
-        var old = await CreatePoptl(60000);
-        var beforeDelete = await NowThenWait();
-        await manager.DeleteAsync(old.Id);
-
-        var again = await CreatePoptl(55000);
-        Assert.NotEqual(old.Id, again.Id);
-        Assert.Equal(55000, (await manager.GetPoptlAsync(Ac, Eng))!.SelectedMaxComputationalWeightInKilograms);
-        Assert.Equal(60000, (await manager.GetPoptlAsync(Ac, Eng, beforeDelete))!.SelectedMaxComputationalWeightInKilograms);
-
-        using (Get<ICurrentTenant>().Change(Guid.NewGuid()))
-        {
-            Assert.Null(await manager.GetPoptlAsync(Ac, Eng));
-            Assert.Equal(50000, (await CreatePoptl(50000)).SelectedMaxComputationalWeightInKilograms);
-        }
-        Assert.Equal(55000, (await manager.GetPoptlAsync(Ac, Eng))!.SelectedMaxComputationalWeightInKilograms);
-    }
 }

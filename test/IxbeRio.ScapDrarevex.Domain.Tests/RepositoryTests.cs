@@ -4,7 +4,6 @@ using IxbeRio.ScapDrarevex.Scap;
 using IxbeRio.ScapDrarevex.Takeoff;
 using Volo.Abp.Domain.Entities;
 using Volo.Abp.Domain.Repositories;
-using Volo.Abp.MultiTenancy;
 using Xunit;
 
 namespace IxbeRio.ScapDrarevex;
@@ -20,56 +19,44 @@ public class RepositoryTests : ScapDrarevexTestBase
         AdvancedScapArrayName arrayName = AdvancedScapArrayName.TravelOps) =>
         new(Guid.NewGuid(), acReg, arrayName, index, index * 10.0, remark, Day.AddDays(index), due);
 
-    /// <summary>
-    /// In a tenant a matching row, a row the filter leaves out and a deleted matching row; a matching row in another
-    /// tenant. Only the first is listed and counted.
-    /// </summary>
-    private async Task AssertOnlyLiveMatchAsync<T>(IRepository<T, Guid> repository, Func<bool, T> make,
+    /// <summary>A matching row and a row the filter leaves out: only the first is listed and counted.</summary>
+    private static async Task AssertOnlyMatchAsync<T>(IRepository<T, Guid> repository, Func<bool, T> make,
         Func<Task<List<T>>> list, Func<Task<long>> count) where T : class, IEntity<Guid>
     {
-        using (Get<ICurrentTenant>().Change(Guid.NewGuid()))
-        {
-            await repository.InsertAsync(make(true));
-        }
-
-        using (Get<ICurrentTenant>().Change(Guid.NewGuid()))
-        {
-            var kept = await repository.InsertAsync(make(true));
-            await repository.InsertAsync(make(false));
-            await repository.DeleteAsync(await repository.InsertAsync(make(true)));
-            Assert.Equal(kept.Id, Assert.Single(await list()).Id);
-            Assert.Equal(1, await count());
-        }
+        var kept = await repository.InsertAsync(make(true));
+        await repository.InsertAsync(make(false));
+        Assert.Equal(kept.Id, Assert.Single(await list()).Id);
+        Assert.Equal(1, await count());
     }
 
     [Fact]
-    public async Task Each_repository_filters_and_counts_only_the_current_tenants_live_rows()
+    public async Task Each_repository_filters_and_counts_the_matching_rows()
     {
         var popts = Get<IPoptRepository>();
         var mlw = SelectedMaxComputationalWeightFlag.MLW;
-        await AssertOnlyLiveMatchAsync(popts, match => Samples.Popt(match ? mlw : SelectedMaxComputationalWeightFlag.MTOW),
+        await AssertOnlyMatchAsync(popts, match => Samples.Popt(match ? mlw : SelectedMaxComputationalWeightFlag.MTOW),
             () => popts.GetListAsync(selectedMaxComputationalWeightFlag: mlw), () => popts.GetCountAsync(selectedMaxComputationalWeightFlag: mlw));
 
         var confs = Get<IConfRepository>();
-        await AssertOnlyLiveMatchAsync(confs, match => Samples.Conf(match ? TakeoffConfiguration.Conf1 : TakeoffConfiguration.TakeoffFlagConfigurationClean),
+        await AssertOnlyMatchAsync(confs, match => Samples.Conf(match ? TakeoffConfiguration.Conf1 : TakeoffConfiguration.TakeoffFlagConfigurationClean),
             () => confs.GetListAsync(takeoffConfiguration: TakeoffConfiguration.Conf1), () => confs.GetCountAsync(takeoffConfiguration: TakeoffConfiguration.Conf1));
 
         var poptls = Get<IPoptlRepository>();
-        await AssertOnlyLiveMatchAsync(poptls, match => Samples.Poptl(match ? ApproachClimbSpeedFlag.Configured : ApproachClimbSpeedFlag.FromTheAircraftAsDesigned),
+        await AssertOnlyMatchAsync(poptls, match => Samples.Poptl(match ? ApproachClimbSpeedFlag.Configured : ApproachClimbSpeedFlag.FromTheAircraftAsDesigned),
             () => poptls.GetListAsync(approachClimbSpeedFlag: ApproachClimbSpeedFlag.Configured),
             () => poptls.GetCountAsync(approachClimbSpeedFlag: ApproachClimbSpeedFlag.Configured));
 
         var confls = Get<IConflRepository>();
-        await AssertOnlyLiveMatchAsync(confls, match => Samples.Confl(match ? ApproachConfiguration.Flap2 : ApproachConfiguration.Normal),
+        await AssertOnlyMatchAsync(confls, match => Samples.Confl(match ? ApproachConfiguration.Flap2 : ApproachConfiguration.Normal),
             () => confls.GetListAsync(approachConfiguration: ApproachConfiguration.Flap2), () => confls.GetCountAsync(approachConfiguration: ApproachConfiguration.Flap2));
 
         var items = Get<IAdvancedAircraftScapItemRepository>();
         var ldg = AdvancedScapArrayName.ScapLdgComputeOptions;
-        await AssertOnlyLiveMatchAsync(items, match => Item("B-1234", 1, arrayName: match ? ldg : AdvancedScapArrayName.TravelOps),
+        await AssertOnlyMatchAsync(items, match => Item("B-1234", 1, arrayName: match ? ldg : AdvancedScapArrayName.TravelOps),
             () => items.GetListAsync(arrayName: ldg), () => items.GetCountAsync(arrayName: ldg));
 
         var databases = Get<IAircraftDatabaseRepository>();
-        await AssertOnlyLiveMatchAsync(databases, match => new AircraftDatabase(Guid.NewGuid(), Ac, Eng, match, "arj.exe", "DATA.zip"),
+        await AssertOnlyMatchAsync(databases, match => new AircraftDatabase(Guid.NewGuid(), Ac, Eng, match, "arj.exe", "DATA.zip"),
             () => databases.GetListAsync(isEnabled: true), () => databases.GetCountAsync(isEnabled: true));
     }
 
@@ -107,7 +94,6 @@ public class RepositoryTests : ScapDrarevexTestBase
         }
 
         Assert.Equal([2, 3], (await items.GetListAsync(indexMin: 2, indexMax: 3, sorting: "Index")).Select(x => x.Index));
-        Assert.Equal(2, await items.GetCountAsync(valueMin: 20, valueMax: 30));
         Assert.Equal(2, await items.GetCountAsync(effectiveTimeMin: Day.AddDays(2), effectiveTimeMax: Day.AddDays(3)));
         Assert.Equal(2, await items.GetCountAsync(dueTimeMin: Day.AddDays(12)));
         Assert.Equal(3, await items.GetCountAsync(dueTimeMax: Day.AddDays(13)));

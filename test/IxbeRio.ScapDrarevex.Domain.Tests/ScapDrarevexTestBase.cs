@@ -60,10 +60,10 @@ public abstract class ScapDrarevexTestBase : IAsyncLifetime
     /// <summary>
     /// Stores an enabled aircraft database whose executable is a shell script that runs the calculator stand-in.
     /// </summary>
-    protected async Task<AircraftDatabase> StoreAircraftDatabaseAsync(AcType acType = AcType.B737Xwb_800, EngineType engineType = EngineType.Cfm)
+    protected async Task<AircraftDatabase> StoreAircraftDatabaseAsync()
     {
         var aircraftDatabase = await Get<IAircraftDatabaseRepository>().InsertAsync(
-            new AircraftDatabase(Guid.NewGuid(), acType, engineType, true, "arj_all_exe_publish.exe", "DATA.zip"));
+            new AircraftDatabase(Guid.NewGuid(), AcType.B737Xwb_800, EngineType.Cfm, true, "arj_all_exe_publish.exe", "DATA.zip"));
         var manager = Get<IAircraftDatabaseManager>();
         var calculator = Path.Combine(AppContext.BaseDirectory, "DrarevexCalculator.dll");
         await manager.SaveBlobAsync(aircraftDatabase.Id, aircraftDatabase.ExecutableFile,

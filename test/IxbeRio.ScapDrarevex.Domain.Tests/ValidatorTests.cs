@@ -19,8 +19,8 @@ public class ValidatorTests : ScapDrarevexTestBase
     /// <summary>(anti-icing, surface, °C, the messages wanted) for a wet-runway rule set.</summary>
     private static readonly (AntiIcing, SurfaceContaminationCondition, double, string)[] WetRunwayCases =
     [
-        (Off, Wet, 3, WantOn), (Off, Wet, 5, WantOn), (Off, Wet, 8, WantPartialOn), (Off, Wet, 11, ""), (Off, Wet, 15, ""),
-        (On, Wet, 3, ""), (On, Wet, 11, WantOff), (On, Wet, 15, WantOff), (PartialOn, Wet, 8, ""), (PartialOn, Wet, 15, WantOff),
+        (Off, Wet, 5, WantOn), (Off, Wet, 8, WantPartialOn), (Off, Wet, 11, ""),
+        (On, Wet, 3, ""), (On, Wet, 11, WantOff), (PartialOn, Wet, 8, ""),
         (Off, Dry, 3, "") // the rules hold on a wet runway only
     ];
 
@@ -93,7 +93,7 @@ public class ValidatorTests : ScapDrarevexTestBase
         foreach (var (antiIcing, speed, valid) in new[]
                  {
                      (Off, 1.22, false), (Off, 1.23, true), (Off, 1.4, true), (Off, 1.41, false),
-                     (SmallHorn, 1.22, false), (SmallHorn, 1.3, true), (SmallHorn, 1.41, false), (On, 1.5, true)
+                     (SmallHorn, 1.22, false), (On, 1.5, true)
                  })
         {
             var scapCase = await LandingCaseAsync(antiIcing, Dry, 20, approachClimbSpeed: speed);

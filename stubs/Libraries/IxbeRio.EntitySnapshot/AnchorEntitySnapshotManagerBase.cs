@@ -8,7 +8,6 @@ using Volo.Abp.Domain.Entities;
 using Volo.Abp.Domain.Repositories;
 using Volo.Abp.Domain.Services;
 using Volo.Abp.Modularity;
-using Volo.Abp.Users;
 
 namespace IxbeRio.EntitySnapshot
 {
@@ -82,7 +81,6 @@ namespace IxbeRio.EntitySnapshot.Manager
         protected IRepository<TEntity, TKey> EntityRepository => LazyServiceProvider.LazyGetRequiredService<IRepository<TEntity, TKey>>();
         protected IRepository<TSnapshot, TSnapshotKey> SnapshotRepository => LazyServiceProvider.LazyGetRequiredService<IRepository<TSnapshot, TSnapshotKey>>();
         protected IDataFilter DataFilter => LazyServiceProvider.LazyGetRequiredService<IDataFilter>();
-        protected ICurrentUser CurrentUser => LazyServiceProvider.LazyGetRequiredService<ICurrentUser>();
 
         protected abstract TCache MapToCacheItem(TEntity entity);
 
@@ -131,7 +129,6 @@ namespace IxbeRio.EntitySnapshot.Manager
                 var entity = await EntityRepository.GetAsync(id);
                 snapshot = MapToSnapshot(entity);
                 snapshot.AnchorTime = GetLastChangeTime(entity);
-                snapshot.ModifierId = CurrentUser.Id;
                 await SnapshotRepository.InsertAsync(snapshot, true);
             }
 

@@ -29,7 +29,7 @@ namespace IxbeRio.ObjectsComparer
     }
 
     /// <summary>
-    /// Compares with the comparer registered for the type, or with the package's default rules when there is none.
+    /// Compares with the comparer registered for the type.
     /// </summary>
     public class ObjectsComparerFactory : IObjectsComparerFactory, ISingletonDependency
     {
@@ -41,7 +41,7 @@ namespace IxbeRio.ObjectsComparer
         }
 
         public bool IsEqual<T>(T x, T y) =>
-            _serviceProvider.GetService<ObjectsComparerBase<T>>()?.IsEqual(x, y) ?? new global::ObjectsComparer.Comparer<T>().Compare(x, y);
+            _serviceProvider.GetRequiredService<ObjectsComparerBase<T>>().IsEqual(x, y);
     }
 
     public static class ObjectsComparerServiceCollectionExtensions
@@ -72,7 +72,7 @@ namespace IxbeRio.ObjectsComparer.Extensions
     public static class ComparerExtensions
     {
         private static readonly string[] FullAuditedObjectProperties =
-            ["CreationTime", "CreatorId", "LastModificationTime", "LastModifierId", "IsDeleted", "DeleterId", "DeletionTime"];
+            ["CreationTime", "LastModificationTime", "IsDeleted", "DeletionTime"];
 
         public static global::ObjectsComparer.Comparer<T> IgnoreFullAuditedObjectProperties<T>(this global::ObjectsComparer.Comparer<T> comparer)
         {

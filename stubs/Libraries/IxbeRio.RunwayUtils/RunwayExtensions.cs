@@ -5,11 +5,11 @@ public static class RunwayExtensions
 {
     /// <summary>
     /// The magnetic bearing a runway identifier stands for: its leading number times ten, so "09L"
-    /// gives 90, "27R" 270 and "36" 360. A prefix of letters such as "RW" is skipped.
+    /// gives 90, "27R" 270 and "36" 360.
     /// </summary>
     public static short ToMagneticBearing(this string runwayIdentifier)
     {
-        var digits = new string(runwayIdentifier.SkipWhile(c => !char.IsAsciiDigit(c)).TakeWhile(char.IsAsciiDigit).Take(2).ToArray());
+        var digits = new string(runwayIdentifier.TakeWhile(char.IsAsciiDigit).Take(2).ToArray());
         return (short)(int.Parse(digits) * 10);
     }
 

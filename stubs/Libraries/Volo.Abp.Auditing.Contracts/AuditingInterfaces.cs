@@ -6,11 +6,6 @@ public interface IHasCreationTime
     DateTime CreationTime { get; set; }
 }
 
-public interface IMayHaveCreator
-{
-    Guid? CreatorId { get; set; }
-}
-
 public interface IHasModificationTime
 {
     DateTime? LastModificationTime { get; set; }

@@ -22,11 +22,6 @@ namespace Volo.Abp.AutoMapper
                         expression.AddMaps(assembly);
                     }
                 });
-                if (options.Validate)
-                {
-                    configuration.AssertConfigurationIsValid();
-                }
-
                 return configuration.CreateMapper(serviceProvider.GetService);
             });
         }
@@ -36,15 +31,12 @@ namespace Volo.Abp.AutoMapper
     {
         public List<System.Reflection.Assembly> Assemblies { get; } = new();
 
-        public bool Validate { get; set; }
-
         /// <summary>
         /// Adds every profile of the module's assembly.
         /// </summary>
         public void AddMaps<TModule>(bool validate = false)
         {
             Assemblies.AddIfNotContains(typeof(TModule).Assembly);
-            Validate |= validate;
         }
     }
 
@@ -81,12 +73,8 @@ namespace Volo.Abp.AutoMapper
 
 namespace Volo.Abp.ObjectMapping
 {
-    public interface IObjectMapper
+    public interface IObjectMapper<TContext>
     {
         TDestination Map<TSource, TDestination>(TSource source);
-    }
-
-    public interface IObjectMapper<TContext> : IObjectMapper
-    {
     }
 }

@@ -31,10 +31,7 @@ public class CacheNameAttribute : Attribute
 
 public interface IDistributedCache<TCacheItem, TCacheKey> where TCacheItem : class
 {
-    Task<TCacheItem?> GetAsync(TCacheKey key, CancellationToken token = default);
-
-    Task<TCacheItem> GetOrAddAsync(TCacheKey key, Func<Task<TCacheItem>> factory,
-        Func<DistributedCacheEntryOptions>? optionsFactory = null, CancellationToken token = default);
+    Task<TCacheItem> GetOrAddAsync(TCacheKey key, Func<Task<TCacheItem>> factory, CancellationToken token = default);
 
     Task RemoveAsync(TCacheKey key, CancellationToken token = default);
 }
@@ -55,24 +52,17 @@ public class DistributedCache<TCacheItem, TCacheKey> : IDistributedCache<TCacheI
     protected virtual string NormalizeKey(TCacheKey key) =>
         $"c:{CacheName},{(_currentTenant.Id.HasValue ? $"t:{_currentTenant.Id},": "")}k:{key}";
 
-    public virtual async Task<TCacheItem?> GetAsync(TCacheKey key, CancellationToken token = default)
+    public virtual async Task<TCacheItem> GetOrAddAsync(TCacheKey key, Func<Task<TCacheItem>> factory, CancellationToken token = default)
     {
         var bytes = await _cache.GetAsync(NormalizeKey(key), token);
-        return bytes == null ? null : JsonSerializer.Deserialize<TCacheItem>(bytes);
-    }
-
-    public virtual async Task<TCacheItem> GetOrAddAsync(TCacheKey key, Func<Task<TCacheItem>> factory,
-        Func<DistributedCacheEntryOptions>? optionsFactory = null, CancellationToken token = default)
-    {
-        var item = await GetAsync(key, token);
-        if (item != null)
+        if (bytes != null)
         {
-            return item;
+            return JsonSerializer.Deserialize<TCacheItem>(bytes)!;
         }
 
-        item = await factory();
+        var item = await factory();
         await _cache.SetAsync(NormalizeKey(key), JsonSerializer.SerializeToUtf8Bytes(item),
-            optionsFactory?.Invoke() ?? new DistributedCacheEntryOptions { SlidingExpiration = TimeSpan.FromMinutes(20) }, token);
+            new DistributedCacheEntryOptions { SlidingExpiration = TimeSpan.FromMinutes(20) }, token);
         return item;
     }
 

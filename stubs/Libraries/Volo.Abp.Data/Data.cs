@@ -1,16 +1,7 @@
-// Stand-in for ABP's Volo.Abp.Data package (not served here): extra properties, data filters and data seeding.
+// Stand-in for ABP's Volo.Abp.Data package (not served here): data filters and data seeding.
 using Volo.Abp.DependencyInjection;
 
 namespace Volo.Abp.Data;
-
-public interface IHasExtraProperties
-{
-    ExtraPropertyDictionary ExtraProperties { get; }
-}
-
-public class ExtraPropertyDictionary : Dictionary<string, object?>
-{
-}
 
 public interface IDataFilter
 {

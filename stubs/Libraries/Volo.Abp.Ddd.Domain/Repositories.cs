@@ -8,7 +8,6 @@ using Volo.Abp.DependencyInjection;
 using Volo.Abp.Domain.Entities;
 using Volo.Abp.MultiTenancy;
 using Volo.Abp.Timing;
-using Volo.Abp.Users;
 
 namespace Volo.Abp.Domain.Repositories;
 
@@ -64,7 +63,6 @@ public class InMemoryRepository<TEntity, TKey> : IRepository<TEntity, TKey>, ITr
     protected ConcurrentDictionary<TKey, TEntity> Table => ServiceProvider.GetRequiredService<InMemoryDataStore>().Table<TEntity, TKey>();
     protected IClock Clock => ServiceProvider.GetRequiredService<IClock>();
     protected ICurrentTenant CurrentTenant => ServiceProvider.GetRequiredService<ICurrentTenant>();
-    protected ICurrentUser CurrentUser => ServiceProvider.GetRequiredService<ICurrentUser>();
     protected IDataFilter DataFilter => ServiceProvider.GetRequiredService<IDataFilter>();
 
     public InMemoryRepository(IServiceProvider serviceProvider)
@@ -90,21 +88,12 @@ public class InMemoryRepository<TEntity, TKey> : IRepository<TEntity, TKey>, ITr
             hasCreationTime.CreationTime = Clock.Now;
         }
 
-        if (entity is IMayHaveCreator mayHaveCreator)
-        {
-            mayHaveCreator.CreatorId = CurrentUser.Id;
-        }
-
         if (entity is IMultiTenant && CurrentTenant.Id.HasValue)
         {
             ObjectHelper.TrySetProperty((IMultiTenant)entity, x => x.TenantId, () => CurrentTenant.Id);
         }
 
-        if (!Table.TryAdd(entity.Id, entity))
-        {
-            throw new AbpException($"An entity of type {typeof(TEntity).FullName} with id {entity.Id} already exists.");
-        }
-
+        Table[entity.Id] = entity;
         return Task.FromResult(entity);
     }
 
@@ -113,11 +102,6 @@ public class InMemoryRepository<TEntity, TKey> : IRepository<TEntity, TKey>, ITr
         if (entity is IHasModificationTime hasModificationTime)
         {
             hasModificationTime.LastModificationTime = Clock.Now;
-        }
-
-        if (entity is IHasConcurrencyStamp hasConcurrencyStamp)
-        {
-            hasConcurrencyStamp.ConcurrencyStamp = Guid.NewGuid().ToString("N");
         }
 
         Table[entity.Id] = entity;

@@ -25,14 +25,8 @@ public interface ILocalizableString
 
 public class LocalizableString : ILocalizableString
 {
-    public Type ResourceType { get; }
-
-    public string Name { get; }
-
     public LocalizableString(Type resourceType, string name)
     {
-        ResourceType = resourceType;
-        Name = name;
     }
 }
 

@@ -12,13 +12,10 @@ public class SettingDefinition
 
     public string? DefaultValue { get; set; }
 
-    public ILocalizableString? DisplayName { get; set; }
-
     public SettingDefinition(string name, string? defaultValue = null, ILocalizableString? displayName = null)
     {
         Name = name;
         DefaultValue = defaultValue;
-        DisplayName = displayName;
     }
 }
 

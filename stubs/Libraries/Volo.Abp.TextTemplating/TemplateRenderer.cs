@@ -43,7 +43,7 @@ public abstract class TemplateDefinitionProvider : ITemplateDefinitionProvider, 
 
 public interface ITemplateRenderer
 {
-    Task<string> RenderAsync(string templateName, object? model = null, string? cultureName = null);
+    Task<string> RenderAsync(string templateName, object? model = null);
 }
 
 public class TemplateRenderer : ITemplateRenderer, ITransientDependency
@@ -58,7 +58,7 @@ public class TemplateRenderer : ITemplateRenderer, ITransientDependency
         }
     }
 
-    public virtual async Task<string> RenderAsync(string templateName, object? model = null, string? cultureName = null)
+    public virtual async Task<string> RenderAsync(string templateName, object? model = null)
     {
         if (!_definitions.TryGetValue(templateName, out var entry))
         {
@@ -70,14 +70,9 @@ public class TemplateRenderer : ITemplateRenderer, ITransientDependency
         var resourceName = assembly.GetManifestResourceNames().Single(n => n.EndsWith(suffix, StringComparison.OrdinalIgnoreCase));
         using var reader = new StreamReader(assembly.GetManifestResourceStream(resourceName)!);
         var template = Template.Parse(await reader.ReadToEndAsync(), resourceName);
-        if (template.HasErrors)
-        {
-            throw new AbpException($"Template {templateName} has errors: {string.Join("; ", template.Messages)}");
-        }
-
         var globals = new ScriptObject { ["model"] = model };
         var context = new TemplateContext { MemberRenamer = member => member.Name };
-        context.PushCulture(cultureName == null ? CultureInfo.InvariantCulture : CultureInfo.GetCultureInfo(cultureName));
+        context.PushCulture(CultureInfo.InvariantCulture);
         context.PushGlobal(globals);
         return await template.RenderAsync(context);
     }

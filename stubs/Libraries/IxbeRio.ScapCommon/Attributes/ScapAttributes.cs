@@ -26,7 +26,7 @@ public class ScapItemAttribute : Attribute
     public string? Description { get; set; }
 }
 
-/// <summary>Item <see cref="Index"/> written from this property; it wins over a plain item of the same index.</summary>
+/// <summary>Item <see cref="Index"/> written from this property.</summary>
 [AttributeUsage(AttributeTargets.Property, Inherited = true)]
 public class ScapItemGetterAttribute : Attribute
 {

@@ -10,16 +10,6 @@ public class ObstacleData
 /// <summary>One obstacle: its distance from the runway end in metres and its height in feet.</summary>
 public class Obstacle
 {
-    public Obstacle()
-    {
-    }
-
-    public Obstacle(double distanceFromRunwayEndInMeters, double heightInFeet)
-    {
-        DistanceFromRunwayEndInMeters = distanceFromRunwayEndInMeters;
-        HeightInFeet = heightInFeet;
-    }
-
     public double DistanceFromRunwayEndInMeters { get; set; }
 
     public double HeightInFeet { get; set; }

@@ -18,8 +18,8 @@ public static class ScapCaseExtensions
     /// (its public properties holding an IHasScapItems or IHasScapElements), formatted with the
     /// invariant culture, null values left out; ArrayMap with one array per part that implements
     /// IHasScapItems and has at least one item: items from [ScapItem] and [ScapItemGetter]
-    /// properties (a getter wins over a plain item of the same index; enums as their number, nulls
-    /// left out), then the part's ScapItems replace items of the same position.
+    /// properties (enums as their number, nulls left out), then the part's ScapItems replace items
+    /// of the same position.
     /// </summary>
     public static ScapCase ToScapCase(this IScapCaseConvertible source, int number, int optionsTotalLineCount = 1)
     {
@@ -94,72 +94,30 @@ public static class ScapCaseExtensions
     private static void AddArray(ScapCase scapCase, IHasScapItems part)
     {
         var items = new SortedDictionary<int, object>();
-        var getters = new List<(int Index, object? Value)>();
 
         foreach (var property in part.GetType().GetProperties(AnyInstance))
         {
-            if (property.GetMethod == null || property.GetIndexParameters().Length > 0)
-                continue;
-
-            var item = property.GetCustomAttribute<ScapItemAttribute>(true);
-            var getter = property.GetCustomAttribute<ScapItemGetterAttribute>(true);
-            if (item == null && getter == null)
-                continue;
-
-            var value = ToItemValue(property.GetValue(part));
-            if (getter != null)
-                getters.Add((getter.Index, value));
-            else if (value != null)
-                items[item!.Index] = value;
-        }
-
-        // A getter wins over a plain item of the same index; a null getter value leaves the item out.
-        foreach (var (index, value) in getters)
-        {
-            if (value == null)
-                items.Remove(index);
-            else
-                items[index] = value;
+            var index = property.GetCustomAttribute<ScapItemAttribute>(true)?.Index ??
+                        property.GetCustomAttribute<ScapItemGetterAttribute>(true)?.Index;
+            if (index.HasValue && ToItemValue(property.GetValue(part)) is { } value)
+                items[index.Value] = value;
         }
 
         foreach (var scapItem in part.ScapItems)
         {
-            var value = ToItemValue(scapItem.Value);
-            if (value != null)
+            if (ToItemValue(scapItem.Value) is { } value)
                 items[scapItem.Position] = value;
         }
 
         if (items.Count == 0)
             return;
 
-        if (!scapCase.ArrayMap.TryGetValue(part.ArrayName, out var array))
-        {
-            array = new ScapArray(part.ArrayName);
-            scapCase.ArrayMap[part.ArrayName] = array;
-        }
-
+        var array = new ScapArray(part.ArrayName);
+        scapCase.ArrayMap[part.ArrayName] = array;
         foreach (var (index, value) in items)
             array.ItemMap[index] = new ScapItem(index, value);
-
-        if (array.ItemMap.Count > items.Count)
-            array.ItemMap = array.ItemMap.OrderBy(x => x.Key).ToDictionary(x => x.Key, x => x.Value);
     }
 
-    private static object? ToItemValue(object? value)
-    {
-        switch (value)
-        {
-            case null:
-                return null;
-            case Enum e:
-                var number = Convert.ToInt64(e, CultureInfo.InvariantCulture);
-                return number is >= int.MinValue and <= int.MaxValue ? (object)(int)number : number;
-            case float f:
-                return (double)f;
-            case decimal m:
-                return (double)m;
-            default:
-                return value;
-        }
-    }
+    private static object? ToItemValue(object? value) =>
+        value is Enum e ? Convert.ToInt32(e, CultureInfo.InvariantCulture) : value;
 }

@@ -6,16 +6,14 @@ namespace IxbeRio.ScapCommon.Scap;
 public enum DistanceUnit
 {
     Meter = 0,
-    M = Meter,
-    Foot = 1
+    M = Meter
 }
 
 public enum AltitudeUnit
 {
     Foot = 0,
     Ft = Foot,
-    Feet = Foot,
-    Meter = 1
+    Feet = Foot
 }
 
 public enum WeightUnit
@@ -28,23 +26,19 @@ public enum WeightUnit
 public enum TimeUnit
 {
     Minute = 0,
-    min = Minute,
-    Second = 1,
-    Hour = 2
+    min = Minute
 }
 
 public enum SpeedUnit
 {
     Knot = 0,
-    Kt = Knot,
-    MeterPerSecond = 1
+    Kt = Knot
 }
 
 public enum PressureUnit
 {
     hPa = 0,
-    HPa = hPa,
-    InHg = 1
+    HPa = hPa
 }
 
 public enum TemperatureUnit

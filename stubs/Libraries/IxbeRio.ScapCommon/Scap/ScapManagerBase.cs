@@ -62,9 +62,9 @@ public abstract class ScapManagerBase<TScapIn, TAcType, TEngineType, TCase> : Do
         var inputFiles = await PrepareScapFilesAsync(acType, engineType, dividedScapInsMap, identifier);
         try
         {
-            await RunExecutableAsync(executablePath, await GetProcessStartInfoArgumentsAsync(acType, engineType, identifier), workingDirectory);
+            await RunExecutableAsync(executablePath, (await GetProcessStartInfoArgumentsAsync(acType, engineType, identifier))!, workingDirectory);
 
-            var outputDirectory = GetOutputFileWorkingDirectory(workingDirectory) ?? workingDirectory;
+            var outputDirectory = GetOutputFileWorkingDirectory(workingDirectory)!;
             var outputs = new Dictionary<string, byte[]>(StringComparer.OrdinalIgnoreCase);
             foreach (var fileName in GetOutputFileNames(workingDirectory, identifier))
             {
@@ -79,14 +79,14 @@ public abstract class ScapManagerBase<TScapIn, TAcType, TEngineType, TCase> : Do
         }
     }
 
-    protected virtual async Task RunExecutableAsync(string executablePath, string? arguments, string workingDirectory)
+    protected virtual async Task RunExecutableAsync(string executablePath, string arguments, string workingDirectory)
     {
         if (!OperatingSystem.IsWindows())
         {
             File.SetUnixFileMode(executablePath, File.GetUnixFileMode(executablePath) | UnixFileMode.UserExecute | UnixFileMode.GroupExecute | UnixFileMode.OtherExecute);
         }
 
-        using var process = Process.Start(new ProcessStartInfo(executablePath, arguments ?? string.Empty)
+        using var process = Process.Start(new ProcessStartInfo(executablePath, arguments)
         {
             WorkingDirectory = workingDirectory,
             UseShellExecute = false,
@@ -162,14 +162,11 @@ public abstract class ScapManagerBase<TScapIn, TAcType, TEngineType, TCase> : Do
     protected abstract Task<IDictionary<string, byte[]>> PrepareScapFilesAsync(TAcType acType, TEngineType engineType,
         IDictionary<Guid, TScapIn[]> dividedScapInsMap, Guid identifier);
 
-    protected virtual Task<string?> GetProcessStartInfoArgumentsAsync(TAcType acType, TEngineType engineType, Guid identifier) =>
-        Task.FromResult<string?>(null);
+    protected abstract Task<string?> GetProcessStartInfoArgumentsAsync(TAcType acType, TEngineType engineType, Guid identifier);
 
-    protected virtual string? GetOutputFileWorkingDirectory(string workingDirectory) => null;
+    protected abstract string? GetOutputFileWorkingDirectory(string workingDirectory);
 
     protected abstract string[] GetOutputFileNames(string workingDirectory, Guid identifier);
 
-    protected virtual void DeleteFilesAfterProcess(string workingDirectory, Guid identifier, IEnumerable<string> fileNames)
-    {
-    }
+    protected abstract void DeleteFilesAfterProcess(string workingDirectory, Guid identifier, IEnumerable<string> fileNames);
 }

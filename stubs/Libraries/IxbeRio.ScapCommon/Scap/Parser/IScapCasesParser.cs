@@ -7,8 +7,6 @@ namespace IxbeRio.ScapCommon.Scap.Parser;
 public interface IScapCasesParser
 {
     List<ScapCase> Parse(byte[] scapTextBytes);
-
-    List<ScapCase> Parse(byte[] scapInTextBytes, byte[] extraScapTextBytes, byte[]? errorScapTextBytes = null);
 }
 
 /// <summary>The parser of the module <typeparamref name="TModule"/>.</summary>

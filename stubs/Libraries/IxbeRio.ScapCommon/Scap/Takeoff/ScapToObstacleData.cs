@@ -23,8 +23,7 @@ public class ScapToObstacleData : IHasScapItems
     {
     }
 
-    public ScapToObstacleData(IEnumerable<(double DistanceFromRunwayEnd, double Height)> obstacles,
-        DistanceUnit distanceUnit = DistanceUnit.Meter, AltitudeUnit heightUnit = AltitudeUnit.Foot)
+    public ScapToObstacleData(IEnumerable<(double DistanceFromRunwayEndInMeters, double HeightInFeet)> obstacles)
     {
         var unit = AsyncLocalScapUnitAccessor.Instance.Unit;
         var list = obstacles.ToList();
@@ -34,8 +33,8 @@ public class ScapToObstacleData : IHasScapItems
         ScapItems.Add(new ScapItem(1, list.Count));
         for (var k = 0; k < list.Count; k++)
         {
-            ScapItems.Add(new ScapItem(2 * k + 2, list[k].DistanceFromRunwayEnd.ConvertFromTo(distanceUnit, unit.Distance)));
-            ScapItems.Add(new ScapItem(2 * k + 3, list[k].Height.ConvertFromTo(heightUnit, unit.Altitude)));
+            ScapItems.Add(new ScapItem(2 * k + 2, list[k].DistanceFromRunwayEndInMeters.ConvertFromTo(DistanceUnit.Meter, unit.Distance)));
+            ScapItems.Add(new ScapItem(2 * k + 3, list[k].HeightInFeet.ConvertFromTo(AltitudeUnit.Foot, unit.Altitude)));
         }
     }
 }

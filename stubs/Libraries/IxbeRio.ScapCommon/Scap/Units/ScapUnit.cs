@@ -31,28 +31,15 @@ public class ScapUnit
 }
 
 /// <summary>
-/// The ambient unit set of the current async flow; ScapUnit.Default where none was set.
+/// The ambient unit set: ScapUnit.Default, as nothing changes it.
 /// </summary>
 public class AsyncLocalScapUnitAccessor
 {
-    private readonly AsyncLocal<ScapUnit?> _unit = new();
-
     public static AsyncLocalScapUnitAccessor Instance { get; } = new();
 
     private AsyncLocalScapUnitAccessor()
     {
     }
 
-    public ScapUnit Unit => _unit.Value ?? ScapUnit.Default;
-
-    /// <summary>
-    /// Sets the unit set for the current flow until the result is disposed, which restores the
-    /// previous one.
-    /// </summary>
-    public IDisposable Change(ScapUnit unit)
-    {
-        var previous = _unit.Value;
-        _unit.Value = unit;
-        return new Volo.Abp.DisposeAction(() => _unit.Value = previous);
-    }
+    public ScapUnit Unit => ScapUnit.Default;
 }
