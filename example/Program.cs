@@ -54,8 +54,11 @@ await aircraftDatabaseManager.SaveBlobAsync(aircraftDatabase.Id, aircraftDatabas
     Encoding.UTF8.GetBytes($"#!/bin/sh\nexec dotnet \"{calculator}\" \"$@\"\n"), overrideExisting: true);
 await aircraftDatabaseManager.SaveBlobAsync(aircraftDatabase.Id, aircraftDatabase.EncodeZipFile,
     Encoding.UTF8.GetBytes("sample aircraft data package"), overrideExisting: true);
-Console.WriteLine("Stored the aircraft database; working folder: " +
-    await services.GetRequiredService<IScapWorkspaceManager>().PrepareWorkingDirectoryAsync(AcType.B737Xwb_800, EngineType.Cfm));
+var workingDirectory = await services.GetRequiredService<IScapWorkspaceManager>().PrepareWorkingDirectoryAsync(AcType.B737Xwb_800, EngineType.Cfm);
+// The workspace reuses an executable it already holds, so an earlier run's copy is removed and the one just stored is
+// written on first use.
+File.Delete(Path.Combine(workingDirectory, aircraftDatabase.ExecutableFile));
+Console.WriteLine("Stored the aircraft database; working folder: " + workingDirectory);
 
 var runways = new List<DrarevexQfuItem>
 {
