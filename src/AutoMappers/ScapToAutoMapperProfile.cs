@@ -99,7 +99,7 @@ public class ScapToAutoMapperProfile : AutoMapper.Profile
             .Ignore(x => x.Id)
             .ForMember(dest => dest.AlignmentAllowanceForToraTodaInMeters, opt => opt.MapFrom(src => src.AlignmentAllowanceForToraToda.ConvertFromTo(src.Unit.Distance, ScapCommon.Scap.DistanceUnit.Meter)))
             .ForMember(dest => dest.AlignmentAllowanceForAsdaInMeters, opt => opt.MapFrom(src => src.AlignmentAllowanceForAsda.ConvertFromTo(src.Unit.Distance, ScapCommon.Scap.DistanceUnit.Meter)))
-            .ForMember(dest => dest.LowestLimitGrossLevelOffHeightInFeet, opt => opt.MapFrom(src => src.LowestLimitGrossLevelOffHeight.Value.ConvertFromTo(src.Unit.Altitude, ScapCommon.Scap.AltitudeUnit.Foot)))
+            .ForMember(dest => dest.LowestLimitGrossLevelOffHeightInFeet, opt => opt.MapFrom(src => src.LowestLimitGrossLevelOffHeight != null ? src.LowestLimitGrossLevelOffHeight.Value.ConvertFromTo(src.Unit.Altitude, ScapCommon.Scap.AltitudeUnit.Foot) : (double?)null))
             .ForMember(dest => dest.SelectedMaxComputationalWeightInKilograms, opt => opt.MapFrom(src => src.SelectedMaxComputationalWeight != null ? src.SelectedMaxComputationalWeight.Value.ConvertFromTo(src.Unit.Weight, ScapCommon.Scap.WeightUnit.Kilogram) : (double?)null))
             .ForMember(dest => dest.TogaTimeLimitInMinutes, opt => opt.MapFrom(src => src.TogaTimeLimit.ConvertFromTo(src.Unit.Time, ScapCommon.Scap.TimeUnit.Minute)))
             .ForMember(dest => dest.SecondSegmentGradientInPercent, opt => opt.MapFrom(src => src.SecondSegmentGradientValue))

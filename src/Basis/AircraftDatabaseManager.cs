@@ -69,7 +69,7 @@ public class AircraftDatabaseManager : DomainService, IAircraftDatabaseManager, 
 
         // Blob names are the record id in 32-digit form plus an underscore and the file name, so
         // the same file name under two records never collides.
-        var stream = await _blobContainer.GetAsync(GetUniqueBlobName(aircraftDatabase.Id, aircraftDatabase.ExecutableFile)).ConfigureAwait(false);
+        await using var stream = await _blobContainer.GetAsync(GetUniqueBlobName(aircraftDatabase.Id, aircraftDatabase.ExecutableFile)).ConfigureAwait(false);
 
         // Rewinds the stream so the byte copy starts at the beginning.
         stream.Position = 0;
@@ -95,7 +95,7 @@ public class AircraftDatabaseManager : DomainService, IAircraftDatabaseManager, 
         }
 
         // Same lookup as for the executable, keyed by the record's data package file name.
-        var stream = await _blobContainer.GetAsync(GetUniqueBlobName(aircraftDatabase.Id, aircraftDatabase.EncodeZipFile)).ConfigureAwait(false);
+        await using var stream = await _blobContainer.GetAsync(GetUniqueBlobName(aircraftDatabase.Id, aircraftDatabase.EncodeZipFile)).ConfigureAwait(false);
 
         stream.Position = 0;
 
@@ -294,7 +294,7 @@ public class AircraftDatabaseManager : DomainService, IAircraftDatabaseManager, 
         // all, and the last failure is thrown.
         await Policy.Handle<IOException>().WaitAndRetryAsync(2, retryCount => TimeSpan.FromSeconds(retryCount)).ExecuteAsync(async () =>
         {
-            var stream = await _blobContainer.GetAsync(GetUniqueBlobName(aircraftDatabaseId, blobName)).ConfigureAwait(false);
+            await using var stream = await _blobContainer.GetAsync(GetUniqueBlobName(aircraftDatabaseId, blobName)).ConfigureAwait(false);
 
             // File.Create truncates any stale copy before the blob is written into it.
             var fileStream = File.Create(filePath);

@@ -12,6 +12,8 @@ public class ScapLdgValidator : AbstractValidator<ScapLdg>
     {
         // NotNull runs first, so a null Confl fails here.
         RuleFor(x => x.Confl).NotNull().SetValidator(new ConflValidator());
-        Include(new ConflComplexValidator());
+        RuleFor(x => x.Poptl).NotNull();
+        // The included rules read both, so they run only when neither is missing.
+        When(x => x.Confl != null && x.Poptl != null, () => Include(new ConflComplexValidator()));
     }
 }

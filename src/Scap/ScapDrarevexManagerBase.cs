@@ -37,8 +37,10 @@ public abstract class ScapDrarevexManagerBase<TScapIn> : ScapManagerBase<TScapIn
     protected override async Task<IDictionary<string, byte[]>> ProcessAsync(IDictionary<Guid, TScapIn[]> dividedScapInsMap, Guid identifier)
     {
         // Holds a distributed lock keyed by manager type and job identifier for the whole run, so
-        // two runs of the same job do not share file names in the working directory.
-        await using var handle = await DistributedLock.TryAcquireAsync($"{GetType().FullName}.{identifier}");
+        // two runs of the same job do not share file names in the working directory; a run that
+        // cannot take it is refused.
+        await using var handle = await DistributedLock.TryAcquireAsync($"{GetType().FullName}.{identifier}")
+            ?? throw new AbpException($"The job {identifier} is already running.");
 
         return await base.ProcessAsync(dividedScapInsMap, identifier);
     }

@@ -36,14 +36,13 @@ public class ScapWorkspaceManager : DomainService, IScapWorkspaceManager, ITrans
     }
 
     /// <summary>
-    /// Returns a per-tenant, per-user folder under the shared DRAREVEX workspace. The cache key
-    /// holds only aircraft and engine type, so tenant and user are resolved when the entry is first
-    /// built.
+    /// Returns a per-tenant, per-user folder under the shared DRAREVEX workspace, cached per
+    /// tenant, user, aircraft and engine type.
     /// </summary>
     public async Task<string> PrepareWorkingDirectoryAsync(AcType acType, EngineType engineType)
     {
         var cacheItem = await _workingDirectoryCache.GetOrAddAsync(
-            new ScapWorkingDirectoryCacheKey(acType, engineType),
+            new ScapWorkingDirectoryCacheKey(acType, engineType, _currentUser.Id),
             async () =>
             {
                 var workingDirectory = Path.Combine(PrepareDrarevexCommonDirectory(), "WORKSPACE");
@@ -66,7 +65,7 @@ public class ScapWorkspaceManager : DomainService, IScapWorkspaceManager, ITrans
         // creation succeeds but the folder is still not found.
         if (!Directory.Exists(cacheItem.WorkingDirectory))
         {
-            await _workingDirectoryCache.RemoveAsync(new ScapWorkingDirectoryCacheKey(acType, engineType)).ConfigureAwait(false);
+            await _workingDirectoryCache.RemoveAsync(new ScapWorkingDirectoryCacheKey(acType, engineType, _currentUser.Id)).ConfigureAwait(false);
 
             return await PrepareWorkingDirectoryAsync(acType, engineType).ConfigureAwait(false);
         }
@@ -83,13 +82,13 @@ public class ScapWorkspaceManager : DomainService, IScapWorkspaceManager, ITrans
     }
 
     /// <summary>
-    /// Writes the vendor program into the working folder once and caches its path per aircraft and
-    /// engine type.
+    /// Writes the vendor program into the working folder once and caches its path per tenant, user,
+    /// aircraft and engine type.
     /// </summary>
     public async Task<string> PrepareDrarevexExecutableAsync(AcType acType, EngineType engineType)
     {
         var cacheItem = await _executablePathCache.GetOrAddAsync(
-            new ScapExecutablePathCacheKey(acType, engineType),
+            new ScapExecutablePathCacheKey(acType, engineType, _currentUser.Id),
             async () =>
             {
                 var workingDirectory = await PrepareWorkingDirectoryAsync(acType, engineType).ConfigureAwait(false);
@@ -110,7 +109,7 @@ public class ScapWorkspaceManager : DomainService, IScapWorkspaceManager, ITrans
         // again.
         if (!File.Exists(cacheItem.ExecutablePath))
         {
-            await _executablePathCache.RemoveAsync(new ScapExecutablePathCacheKey(acType, engineType)).ConfigureAwait(false);
+            await _executablePathCache.RemoveAsync(new ScapExecutablePathCacheKey(acType, engineType, _currentUser.Id)).ConfigureAwait(false);
 
             return await PrepareDrarevexExecutableAsync(acType, engineType).ConfigureAwait(false);
         }

@@ -1,3 +1,4 @@
+using System.Reflection;
 using IxbeRio.ScapDrarevex.Basis;
 using IxbeRio.ScapDrarevex.Scap.Data;
 using IxbeRio.ScapDrarevex.Scap.Landing;
@@ -5,6 +6,7 @@ using IxbeRio.ScapDrarevex.Scap.Takeoff;
 using IxbeRio.ScapDrarevex.Workspace;
 using Volo.Abp;
 using Volo.Abp.Data;
+using Volo.Abp.DistributedLocking;
 using Volo.Abp.MultiTenancy;
 using Xunit;
 
@@ -94,6 +96,16 @@ public class CalculationTests : ScapDrarevexTestBase
 
             AssertJobFilesDeleted(workingDirectory);
         }
+    }
+
+    [Fact]
+    public async Task Run_of_a_job_whose_lock_is_held_is_refused()
+    {
+        var (manager, identifier) = (Get<IScapToManager>(), Guid.NewGuid());
+        await using var held = await Get<IAbpDistributedLock>().TryAcquireAsync($"{manager.GetType().FullName}.{identifier}");
+        var process = manager.GetType().GetMethod("ProcessAsync", BindingFlags.NonPublic | BindingFlags.Instance)!;
+
+        await Assert.ThrowsAsync<AbpException>(() => (Task)process.Invoke(manager, [new Dictionary<Guid, ScapTo[]>(), identifier])!);
     }
 
     [Fact]

@@ -165,7 +165,7 @@ public class CaseBuildingWindSettingsTests : ScapDrarevexTestBase
     };
 
     [Fact]
-    public async Task Conservative_wind_floors_the_components_and_the_limits_cap_the_written_values()
+    public async Task Conservative_wind_rounds_the_components_against_the_aircraft_and_the_limits_cap_the_written_values()
     {
         await CaseSetup.StoreTakeoffAsync(Application.ServiceProvider);
         await CaseSetup.StoreLandingAsync(Application.ServiceProvider);
@@ -175,12 +175,12 @@ public class CaseBuildingWindSettingsTests : ScapDrarevexTestBase
         var landing = await Get<IScapLdgManager>().MapToScapLdgsAsync(CaseSetup.Input<ScapLdgInput>(130),
             [CaseSetup.Runway("09"), CaseSetup.Runway("27")]);
 
-        // Floored components, then the written (capped) values.
+        // Head and tail floored, crosswind rounded up in magnitude, then the written (capped) values.
         double[] To(ScapTo c) => [c.Xmet.WindComponent, c.Xmet.CrossWindComponent, CaseSetup.Item(c, "XMET", 2), CaseSetup.Item(c, "XMET", 3)];
         double[] Ldg(ScapLdg c) => [c.Xmetl.WindComponent, c.Xmetl.CrossWindComponent, CaseSetup.Item(c, "XMETL", 2), CaseSetup.Item(c, "XMETL", 3)];
-        Assert.Equal([15.0, 12, 10, 8], To(takeoff[0]));
-        Assert.Equal([-16.0, -12, -5, -8], To(takeoff[1]));
-        Assert.Equal([15.0, 12, 10, 8], Ldg(landing[0]));
-        Assert.Equal([-16.0, -12, -5, -8], Ldg(landing[1]));
+        Assert.Equal([15.0, 13, 10, 8], To(takeoff[0]));
+        Assert.Equal([-16.0, -13, -5, -8], To(takeoff[1]));
+        Assert.Equal([15.0, 13, 10, 8], Ldg(landing[0]));
+        Assert.Equal([-16.0, -13, -5, -8], Ldg(landing[1]));
     }
 }

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Text;
 using IxbeRio.ScapCommon.Scap.Parser;
 using Xunit;
@@ -58,5 +59,17 @@ public class ParserTests : ScapDrarevexTestBase
         var plain = Assert.Single(parser.Parse(Encoding.UTF8.GetBytes("RWYNBR=\"09\"\nCLIMIL(1)=2\n")));
         Assert.Equal("09", plain.ElementMap["RWYNBR"].Value);
         Assert.Equal(new[] { "CLIMIL" }, plain.ArrayMap.Keys);
+
+        // Array values keep the decimal point under a culture that writes a comma.
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Assert.Equal(7.5, Assert.Single(parser.Parse(Encoding.UTF8.GetBytes("CLIMIT(2)=7.5\n"))).ArrayMap["CLIMIT"].ItemMap[2].Value);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 }

@@ -71,6 +71,13 @@ public class ValidatorTests : ScapDrarevexTestBase
     }
 
     [Fact]
+    public void ScapLdgValidator_reports_missing_configuration_and_options_instead_of_throwing()
+    {
+        var errors = new ScapLdgValidator().Validate(new ScapLdg()).Errors;
+        Assert.Equal(["Confl", "Poptl"], errors.Select(e => e.PropertyName).Order());
+    }
+
+    [Fact]
     public async Task ScapLdgValidator_checks_the_configuration_through_ConflValidator()
     {
         // Flap wants the Flap2 approach and anti-icing off; Clean wants Flap1 and anything but On.

@@ -1,3 +1,4 @@
+using System.Security.Claims;
 using System.Text;
 using IxbeRio.ScapDrarevex.Basis;
 using IxbeRio.ScapDrarevex.Workspace;
@@ -36,6 +37,30 @@ public class WorkspaceTests : ScapDrarevexTestBase
         Assert.True(Directory.Exists(folderA));
         Directory.Delete(folderA, true);
         Directory.Delete(folderB, true);
+    }
+
+    [Fact]
+    public async Task Working_directory_and_executable_are_one_per_user()
+    {
+        async Task<(string Folder, string Executable)> PathsOf(Guid user)
+        {
+            Thread.CurrentPrincipal = new ClaimsPrincipal(new ClaimsIdentity([new Claim(ClaimTypes.NameIdentifier, user.ToString())]));
+            var workspace = Get<IScapWorkspaceManager>();
+            return (await workspace.PrepareWorkingDirectoryAsync(Ac, Eng), await workspace.PrepareDrarevexExecutableAsync(Ac, Eng));
+        }
+
+        var tenant = Guid.NewGuid();
+        using (Get<ICurrentTenant>().Change(tenant))
+        {
+            await StoreAircraftDatabaseAsync();
+            var (userA, userB) = (Guid.NewGuid(), Guid.NewGuid());
+            var (a, b) = (await PathsOf(userA), await PathsOf(userB));
+            Assert.EndsWith(Path.Combine(tenant.ToString("N"), userA.ToString("N")), a.Folder);
+            Assert.EndsWith(Path.Combine(tenant.ToString("N"), userB.ToString("N")), b.Folder);
+            Assert.Equal(Path.Combine(b.Folder, "arj_all_exe_publish.exe"), b.Executable);
+            Assert.True(File.Exists(b.Executable));
+            Directory.Delete(Path.GetDirectoryName(a.Folder)!, true);
+        }
     }
 
     [Fact]

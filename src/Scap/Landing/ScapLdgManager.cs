@@ -72,11 +72,11 @@ public class ScapLdgManager : ScapDrarevexManagerBase<ScapLdg>, IScapLdgManager
             if (useConservativeWind)
             {
                 // Head and tail components are floored toward more tailwind, for example 5.7
-                // becomes 5 and -2.3 becomes -3. Crosswind is truncated toward zero, for example
-                // -7.8 becomes -7.
+                // becomes 5 and -2.3 becomes -3. Crosswind is rounded away from zero, for example
+                // -7.2 becomes -8.
                 windComponent = Math.Floor(windComponent);
                 crossWindComponent =
-                    Math.Floor(Math.Abs(crossWindComponent)) * Math.Sign(crossWindComponent);
+                    Math.Ceiling(Math.Abs(crossWindComponent)) * Math.Sign(crossWindComponent);
             }
 
             var xMetl = new ScapLdgMeteorologicalConditions(input.TemperatureInCelsius, windComponent,

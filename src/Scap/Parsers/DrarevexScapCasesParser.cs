@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Text;
 using Volo.Abp.DependencyInjection;
 using IxbeRio.ScapCommon.Scap.Parser;
@@ -124,7 +125,7 @@ namespace IxbeRio.ScapDrarevex.Scap.Parsers
             return new ScapParts(
                 namePositionSpan[..(isArray ? parenIndex : namePositionSpan.Length)].Trim().ToString().ToUpper(), 
                 position,
-                isArray ? double.Parse(valueSpan) : valueSpan.Trim('"').ToString());
+                isArray ? double.Parse(valueSpan, CultureInfo.InvariantCulture) : valueSpan.Trim('"').ToString());
         }
 
         private record ScapParts(string Name, int? Position, object? Value);

@@ -85,9 +85,9 @@ public class ScapToManager : ScapDrarevexManagerBase<ScapTo>, IScapToManager
                     // Floor rounds toward negative infinity, so a headwind of 7.6 becomes 7 and a
                     // tailwind of -7.4 becomes -8; both directions end up less favourable.
                     windComponent = Math.Floor(windComponent);
-                    // Crosswind is rounded down in magnitude while keeping its sign, so -5.7
-                    // becomes -5.
-                    crossWindComponent = Math.Floor(Math.Abs(crossWindComponent)) * Math.Sign(crossWindComponent);
+                    // Crosswind is rounded up in magnitude while keeping its sign, so -5.3
+                    // becomes -6.
+                    crossWindComponent = Math.Ceiling(Math.Abs(crossWindComponent)) * Math.Sign(crossWindComponent);
                 }
 
                 
