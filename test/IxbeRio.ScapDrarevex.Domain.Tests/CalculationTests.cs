@@ -13,7 +13,7 @@ using Xunit;
 namespace IxbeRio.ScapDrarevex.Scap;
 
 /// <summary>
-/// Jobs 13-14: cases built from the seeded options and configuration, run through the calculator stand-in
+/// Cases built from the seeded options and configuration, run through the calculator stand-in
 /// (calm wind, 15 C: takeoff weight 12 * TORA, landing weight 13 * LDA, both capped at the seeded 50000 kg).
 /// </summary>
 public class CalculationTests : ScapDrarevexTestBase

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace IxbeRio.ScapDrarevex;
 
-/// <summary>Job 16: the module's registered object comparers and the parser's regular expressions.</summary>
+/// <summary>The module's registered object comparers and the parser's regular expressions.</summary>
 public class ComparerAndPatternTests : ScapDrarevexTestBase
 {
     /// <summary>Gives the entity the audit times, tenant and concurrency stamp a stored row would carry.</summary>

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace IxbeRio.ScapDrarevex;
 
-/// <summary>Job 2: sample data per tenant through IDataSeeder, with sample seeding on.</summary>
+/// <summary>Sample data per tenant through IDataSeeder, with sample seeding on.</summary>
 public class DataSeedingTests : ScapDrarevexTestBase
 {
     protected override Dictionary<string, string?> Configuration => new() { ["DataSeederPro:SampleSeeding"] = "true" };
@@ -42,7 +42,7 @@ public class DataSeedingTests : ScapDrarevexTestBase
     }
 }
 
-/// <summary>Job 2 with sample seeding left off (the default): nothing is seeded.</summary>
+/// <summary>With sample seeding left off (the default): nothing is seeded.</summary>
 public class DataSeedingOffTests : ScapDrarevexTestBase
 {
     [Fact]

@@ -13,7 +13,7 @@ using Xunit;
 
 namespace IxbeRio.ScapDrarevex;
 
-/// <summary>Jobs 3-6: Popt, Conf, Poptl and Confl through their managers, with their time history.</summary>
+/// <summary>Popt, Conf, Poptl and Confl through their managers, with their time history.</summary>
 public class OptionsAndConfigurationsTests : ScapDrarevexTestBase
 {
     private const AcType Ac = AcType.B737Xwb_800;

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace IxbeRio.ScapDrarevex;
 
-/// <summary>Job 7: filtered, sorted, paged list and count of the six repositories.</summary>
+/// <summary>Filtered, sorted, paged list and count of the six repositories.</summary>
 public class RepositoryTests : ScapDrarevexTestBase
 {
     private const AcType Ac = AcType.B737Xwb_800;
