@@ -42,7 +42,7 @@ namespace IxbeRio.ScapDrarevex.Data
                     return;
                 }
 
-                var confChm = new Conf(
+                var conf = new Conf(
                         _guidGenerator.Create(),
                         AcType.B737Xwb_800,
                         EngineType.Cfm,
@@ -60,7 +60,7 @@ namespace IxbeRio.ScapDrarevex.Data
                         );
 
                 // autoSave writes the row now, so later seeders in the same run see it.
-                await _confRepository.InsertAsync(confChm, autoSave: true);
+                await _confRepository.InsertAsync(conf, autoSave: true);
             }
         }
     }

@@ -44,7 +44,7 @@ namespace IxbeRio.ScapDrarevex.Data
 
                 // The numeric arguments are positional and must follow the constructor's parameter
                 // order.
-                var poptlSmcwJavaLeontine = new Poptl(
+                var poptl = new Poptl(
                         _guidGenerator.Create(),
                         AcType.B737Xwb_800,
                         EngineType.Cfm,
@@ -63,7 +63,7 @@ namespace IxbeRio.ScapDrarevex.Data
                         );
 
                 // autoSave writes the row now, so a later seeder in the same run sees it.
-                await _poptlRepository.InsertAsync(poptlSmcwJavaLeontine, autoSave: true);
+                await _poptlRepository.InsertAsync(poptl, autoSave: true);
             }
         }
     }

@@ -43,7 +43,7 @@ namespace IxbeRio.ScapDrarevex.Data
 
                 // The arguments are positional: the int 400 and the trailing null must stay in the
                 // constructor's order.
-                var poptRlsmc = new Popt(
+                var popt = new Popt(
                         _guidGenerator.Create(),
                         AcType.B737Xwb_800,
                         EngineType.Cfm,
@@ -67,7 +67,7 @@ namespace IxbeRio.ScapDrarevex.Data
                         );
 
                 // autoSave writes the row now, so later seeders in the same run see it.
-                await _poptRepository.InsertAsync(poptRlsmc, autoSave: true);
+                await _poptRepository.InsertAsync(popt, autoSave: true);
             }
         }
     }

@@ -129,7 +129,7 @@ public class ConflManager : DomainService, IConflManager
 
         // Throwaway instance built only for comparison; it is never inserted, so its fresh id does
         // not matter as long as the comparer ignores it.
-        var solid = new Confl(GuidGenerator.Create(),
+        var confl = new Confl(GuidGenerator.Create(),
             conflInDb.AcType,
             conflInDb.EngineType,
             approachConfiguration,
@@ -146,7 +146,7 @@ public class ConflManager : DomainService, IConflManager
 
         // When nothing changed, returns early so no snapshot is taken and no modification time is
         // written.
-        var isEqual = ComparerFactory.IsEqual(solid, conflInDb);
+        var isEqual = ComparerFactory.IsEqual(confl, conflInDb);
         if (isEqual)
             return conflInDb;
 

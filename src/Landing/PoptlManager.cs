@@ -94,7 +94,7 @@ namespace IxbeRio.ScapDrarevex.Landing
         }
 
         // A new id is generated here; any id supplied elsewhere is not used.
-        var Poptl = new Poptl(
+        var poptl = new Poptl(
         GuidGenerator.Create(),
         acType,
         engineType,
@@ -113,11 +113,11 @@ namespace IxbeRio.ScapDrarevex.Landing
 
         );
         // Add to database
-        await PoptlRepository.InsertAsync(Poptl, true).ConfigureAwait(false);
+        await PoptlRepository.InsertAsync(poptl, true).ConfigureAwait(false);
         // Add cache item
-        await PoptlSnapshotManager.GetOrAddAsync(Poptl.Id).ConfigureAwait(false);
+        await PoptlSnapshotManager.GetOrAddAsync(poptl.Id).ConfigureAwait(false);
 
-        return Poptl;
+        return poptl;
     }
 
     /// <summary>

@@ -68,11 +68,11 @@ public class PoptManager : DomainService, IPoptManager
         Check.NotNull(alignmentAllowanceLineUpFlag, nameof(alignmentAllowanceLineUpFlag));
 
         //防止同一工况被重复创建
-        var tyMaxConditionExisting = await PoptRepository.AnyAsync(x => x.AcType == acType && x.EngineType == engineType).ConfigureAwait(false);
+        var existing = await PoptRepository.AnyAsync(x => x.AcType == acType && x.EngineType == engineType).ConfigureAwait(false);
 
         // Only one set may exist per aircraft and engine pair; a duplicate request is reported to
         // the user as a warning rather than stored.
-        if (tyMaxConditionExisting)
+        if (existing)
         {
             throw new UserFriendlyException(L["GivenEntityAlreadyExist", L["Popt"]], null, null, null, Microsoft.Extensions.Logging.LogLevel.Warning);
         }
@@ -80,7 +80,7 @@ public class PoptManager : DomainService, IPoptManager
 
         // A fresh id comes from the GUID generator, so the id is always assigned here and never
         // taken from the caller.
-        var poptPerformanceOptimizing = new Popt(
+        var popt = new Popt(
 
              GuidGenerator.Create(),
              acType,
@@ -105,13 +105,13 @@ public class PoptManager : DomainService, IPoptManager
              );
 
         // Saved immediately so the snapshot manager can read the stored row in the next step.
-        await PoptRepository.InsertAsync(poptPerformanceOptimizing, true).ConfigureAwait(false);
+        await PoptRepository.InsertAsync(popt, true).ConfigureAwait(false);
 
         // Takes the first snapshot right after insert, so the creation state can be retrieved
         // later even if the set is never changed.
-        var retrievedPoptSnapshot = await PoptSnapshotManager.GetOrAddAsync(poptPerformanceOptimizing.Id).ConfigureAwait(false);
+        var retrievedPoptSnapshot = await PoptSnapshotManager.GetOrAddAsync(popt.Id).ConfigureAwait(false);
 
-        return poptPerformanceOptimizing;
+        return popt;
     }
 
     public async Task<Popt> UpdateAsync(
@@ -149,7 +149,7 @@ public class PoptManager : DomainService, IPoptManager
         var poptInDb = await PoptRepository.GetAsync(id).ConfigureAwait(false);
 
         //先创建一个不会存储到数据库的实体用来判断是否发生了改变
-        var poptPerformanceOptimizingWithUserInput = new Popt(
+        var popt = new Popt(
 
             GuidGenerator.Create(),
             poptInDb.AcType,
@@ -177,7 +177,7 @@ public class PoptManager : DomainService, IPoptManager
         // Compares the user's input with the stored row. When nothing differs, no update runs and
         // no new snapshot is started, so repeated saves of the same values leave the history
         // unchanged.
-        var isEqual = ComparerFactory.IsEqual(poptPerformanceOptimizingWithUserInput, poptInDb);
+        var isEqual = ComparerFactory.IsEqual(popt, poptInDb);
 
         if (isEqual)
         {
@@ -224,7 +224,7 @@ public class PoptManager : DomainService, IPoptManager
     public async Task DeleteAsync(Guid id)
     {
         // Throws if no set has this id.
-        var poptStarPerformance = await PoptRepository.GetAsync(id).ConfigureAwait(false);
+        var popt = await PoptRepository.GetAsync(id).ConfigureAwait(false);
 
         // Makes sure a snapshot of the final state exists before the row is removed, so its values
         // stay retrievable after deletion.
@@ -232,10 +232,10 @@ public class PoptManager : DomainService, IPoptManager
 
         // Saved immediately so DeletionTime is filled in; the next line reads it and relies on the
         // delete being a soft delete.
-        await PoptRepository.DeleteAsync(poptStarPerformance, true).ConfigureAwait(false);
+        await PoptRepository.DeleteAsync(popt, true).ConfigureAwait(false);
 
         // Closes the last snapshot at the deletion time, so no snapshot stays open for a deleted
         // set.
-        await PoptSnapshotManager.UnAnchorLatestSnapshotAsync(id, poptStarPerformance.DeletionTime.Value).ConfigureAwait(false);
+        await PoptSnapshotManager.UnAnchorLatestSnapshotAsync(id, popt.DeletionTime.Value).ConfigureAwait(false);
     }
 }

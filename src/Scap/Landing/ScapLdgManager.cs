@@ -58,8 +58,8 @@ public class ScapLdgManager : ScapDrarevexManagerBase<ScapLdg>, IScapLdgManager
         // order. An empty list gives an empty array.
         return items.Select(qfu =>
         {
-            var pOptl = poptl.DeepCopy();
-            var nConfl = confl.DeepCopy();
+            var poptlCopy = poptl.DeepCopy();
+            var conflCopy = confl.DeepCopy();
 
             // The stored magnetic bearing takes priority. When it is absent, the bearing is
             // derived from the runway identifier.
@@ -79,13 +79,13 @@ public class ScapLdgManager : ScapDrarevexManagerBase<ScapLdg>, IScapLdgManager
                     Math.Ceiling(Math.Abs(crossWindComponent)) * Math.Sign(crossWindComponent);
             }
 
-            var xMetl = new ScapLdgMeteorologicalConditions(input.TemperatureInCelsius, windComponent,
+            var meteorologicalConditions = new ScapLdgMeteorologicalConditions(input.TemperatureInCelsius, windComponent,
                     crossWindComponent, maxHeadWindComponentInKt, maxTailWindComponentInKt, maxCrossWindComponentInKt)
                 .SetQnh(input.QnhInHPa);
 
-            var rWydl = ObjectMapper.Map<DrarevexQfuItem, ScapLdgRunwayData>(qfu);
+            var runwayData = ObjectMapper.Map<DrarevexQfuItem, ScapLdgRunwayData>(qfu);
 
-            return new ScapLdg(commonLinpa, pOptl, nConfl, xMetl, rWydl);
+            return new ScapLdg(commonLinpa, poptlCopy, conflCopy, meteorologicalConditions, runwayData);
         }).ToArray();
     }
 

@@ -70,8 +70,8 @@ public class ScapToManager : ScapDrarevexManagerBase<ScapTo>, IScapToManager
             {
                 // Each runway gets its own copies so records built from the same options and
                 // configuration do not share mutable state.
-                var popt1 = popt.DeepCopy();
-                var conf1 = conf.DeepCopy();
+                var poptCopy = popt.DeepCopy();
+                var confCopy = conf.DeepCopy();
                 //If the mag brg is null, 
                 //at least it will have the runway identifier, so just calculate based on it.
                 var runwayBearing = item.Qfu.MagneticBearing ?? item.Qfu.RunwayIdentifier.ToMagneticBearing();
@@ -103,7 +103,7 @@ public class ScapToManager : ScapDrarevexManagerBase<ScapTo>, IScapToManager
                 var runwayData = ObjectMapper.Map<DrarevexQfuItem, ScapToRunwayData>(item.Qfu);
                 var obstacleData = item.ObstacleData.ToScapToObstacleData();
                 
-                return new ScapTo(commonTinpa, popt1, conf1, meteorologicalConditions, runwayData,
+                return new ScapTo(commonTinpa, poptCopy, confCopy, meteorologicalConditions, runwayData,
                     obstacleData);
             })
             .ToArray();
