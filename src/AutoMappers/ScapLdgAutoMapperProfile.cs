@@ -19,7 +19,7 @@ namespace IxbeRio.ScapDrarevex.AutoMappers
                 .ConstructUsing(src =>
                     new ScapLdgProgramOptions(
                         selectedMaxComputationalWeightFlag: src.SelectedMaxComputationalWeightFlag,
-                        selectedMaxComputationalWeight: (double?) src.SelectedMaxComputationalWeightInKilograms,
+                        selectedMaxComputationalWeight: src.SelectedMaxComputationalWeightInKilograms,
                         selectedMaxComputationalWeightUnit: ScapCommon.Scap.WeightUnit.Kilogram,
                         forwardCenterOfGravityPositionLimitFlag: src.ForwardCenterOfGravityPositionLimitFlag,
                         thresholdSpeedValue: src.ThresholdSpeedFactor,

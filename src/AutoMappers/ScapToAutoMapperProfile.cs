@@ -28,7 +28,7 @@ public class ScapToAutoMapperProfile : AutoMapper.Profile
                     src.LowestLimitGrossLevelOffHeightInFeet,
                     ScapCommon.Scap.AltitudeUnit.Foot,
                     src.SelectedMaxComputationalWeightFlag,
-                    (double?)src.SelectedMaxComputationalWeightInKilograms,
+                    src.SelectedMaxComputationalWeightInKilograms,
                     ScapCommon.Scap.WeightUnit.Kilogram,
                     src.TogaTimeLimitInMinutes,
                     ScapCommon.Scap.TimeUnit.Minute,
@@ -79,7 +79,7 @@ public class ScapToAutoMapperProfile : AutoMapper.Profile
                     src.LowestLimitGrossLevelOffHeightInFeet,
                     ScapCommon.Scap.AltitudeUnit.Foot,
                     src.SelectedMaxComputationalWeightFlag,
-                    (double?)src.SelectedMaxComputationalWeightInKilograms,
+                    src.SelectedMaxComputationalWeightInKilograms,
                     ScapCommon.Scap.WeightUnit.Kilogram,
                     src.TogaTimeLimitInMinutes,
                     ScapCommon.Scap.TimeUnit.Minute,
@@ -132,16 +132,15 @@ public class ScapToAutoMapperProfile : AutoMapper.Profile
         this.CreateMap<Conf, ConfCacheItem>();
 
         // The runway name is the runway identifier followed by Ident, with no separator. Distances
-        // are cast to double and always tagged as meters, the elevation as feet, and the data type
-        // is always Planned.
+        // are always tagged as meters, the elevation as feet, and the data type is always Planned.
         this.CreateMap<DrarevexQfuItem, ScapToRunwayData>(MemberList.None)
             .ConstructUsing(src => new ScapToRunwayData(
                     $"{src.RunwayIdentifier}{src.Ident}",
                     src.ThresholdElevationInFeet,
                     ScapCommon.Scap.RunwayDataType.Planned,
-                    (double)src.ToraInMeters,
-                    (double)src.AsdaInMeters,
-                    (double)src.TodaInMeters,
+                    src.ToraInMeters,
+                    src.AsdaInMeters,
+                    src.TodaInMeters,
                     src.SlopeInPercent,
                     src.EntryAngle ?? AirportManagement.AirportInformation.EntryAngle.Main,
                     ScapCommon.Scap.AltitudeUnit.Foot,

@@ -38,10 +38,8 @@ public class ConflManager : DomainService, IConflManager
     {
         // A null retrieveTime asks the snapshot manager for the current state; a value asks for
         // the snapshot valid at that time.
-        var cacheItem = await ConflSnapshotManager.GetOrAddAsync(x => x.AcType == acType && x.EngineType == engineType, retrieveTime)
+        return await ConflSnapshotManager.GetOrAddAsync(x => x.AcType == acType && x.EngineType == engineType, retrieveTime)
             .ConfigureAwait(false);
-
-        return cacheItem;
     }
 
     public async Task<Confl> CreateAsync(
@@ -146,8 +144,7 @@ public class ConflManager : DomainService, IConflManager
 
         // When nothing changed, returns early so no snapshot is taken and no modification time is
         // written.
-        var isEqual = ComparerFactory.IsEqual(confl, conflInDb);
-        if (isEqual)
+        if (ComparerFactory.IsEqual(confl, conflInDb))
             return conflInDb;
 
         // Snapshot the pre-update state before any property is overwritten; reversing these steps

@@ -102,9 +102,7 @@ public class LandingManager : DomainService, ILandingManager
     public ScapLdgProgramOptions MapToProgramOptions(PoptlCacheItem cacheItem)
     {
         // Mapping only, with no per-registration overrides applied.
-        var result = ObjectMapper.Map<PoptlCacheItem, ScapLdgProgramOptions>(cacheItem);
-
-        return result;
+        return ObjectMapper.Map<PoptlCacheItem, ScapLdgProgramOptions>(cacheItem);
     }
 
     /// <summary>
@@ -112,8 +110,6 @@ public class LandingManager : DomainService, ILandingManager
     /// </summary>
     public ScapLdgAircraftConfiguration MapToAircraftConfiguration(ConflCacheItem cacheItem)
     {
-        var result = ObjectMapper.Map<ConflCacheItem, ScapLdgAircraftConfiguration>(cacheItem);
-
-        return result;
+        return ObjectMapper.Map<ConflCacheItem, ScapLdgAircraftConfiguration>(cacheItem);
     }
 }

@@ -177,7 +177,7 @@ namespace IxbeRio.ScapDrarevex.Landing
 
         // Loads the current values into the snapshot cache before they are overwritten, so the
         // pre-update state stays retrievable.
-        var cachedSnapshot = await PoptlSnapshotManager.GetOrAddAsync(id).ConfigureAwait(false);
+        await PoptlSnapshotManager.GetOrAddAsync(id).ConfigureAwait(false);
 
 
         // Update given properties
@@ -216,7 +216,7 @@ namespace IxbeRio.ScapDrarevex.Landing
         // Throws if no entity with this id exists.
         var poptl = await PoptlRepository.GetAsync(id).ConfigureAwait(false);
         // Ensure existing cached item
-        var cachedSnapshot = await PoptlSnapshotManager.GetOrAddAsync(id).ConfigureAwait(false);
+        await PoptlSnapshotManager.GetOrAddAsync(id).ConfigureAwait(false);
         // Saved immediately so DeletionTime is filled before the snapshot is closed with it.
         await PoptlRepository.DeleteAsync(poptl, true).ConfigureAwait(false);
         // Un-anchor latest snapshot

@@ -33,8 +33,7 @@ public class ConfManager : DomainService, IConfManager, ITransientDependency
     /// </summary>
     public async Task<ConfCacheItem> GetConfAsync(AcType acType, EngineType engineType, DateTime? retrieveTime = null)
     {
-        // Enums are cast to int so the predicate translates to a plain column comparison.
-        return await ConfSnapshotManager.GetOrAddAsync(x => (int)x.AcType == (int)acType && (int)x.EngineType == (int)engineType, retrieveTime).ConfigureAwait(false);
+        return await ConfSnapshotManager.GetOrAddAsync(x => x.AcType == acType && x.EngineType == engineType, retrieveTime).ConfigureAwait(false);
     }
 
     public async Task<Conf> CreateAsync(AcType acType,
@@ -68,7 +67,7 @@ public class ConfManager : DomainService, IConfManager, ITransientDependency
 
         // Enforces one record per aircraft and engine pair. Check and insert are separate steps,
         // so two concurrent creates can both pass.
-        var existing = await ConfRepository.AnyAsync(x => (int)x.AcType == (int)acType && (int)x.EngineType == (int)engineType).ConfigureAwait(false);
+        var existing = await ConfRepository.AnyAsync(x => x.AcType == acType && x.EngineType == engineType).ConfigureAwait(false);
         if (existing)
         {
             throw new UserFriendlyException(L["GivenEntityAlreadyExist", L["Conf"]]);

@@ -109,7 +109,7 @@ public class PoptManager : DomainService, IPoptManager
 
         // Takes the first snapshot right after insert, so the creation state can be retrieved
         // later even if the set is never changed.
-        var retrievedPoptSnapshot = await PoptSnapshotManager.GetOrAddAsync(popt.Id).ConfigureAwait(false);
+        await PoptSnapshotManager.GetOrAddAsync(popt.Id).ConfigureAwait(false);
 
         return popt;
     }
@@ -177,16 +177,14 @@ public class PoptManager : DomainService, IPoptManager
         // Compares the user's input with the stored row. When nothing differs, no update runs and
         // no new snapshot is started, so repeated saves of the same values leave the history
         // unchanged.
-        var isEqual = ComparerFactory.IsEqual(popt, poptInDb);
-
-        if (isEqual)
+        if (ComparerFactory.IsEqual(popt, poptInDb))
         {
             return poptInDb;
         }
 
         // The pre-change state must be snapshotted before the fields are overwritten; doing it
         // afterwards would capture the new values and lose the old ones.
-        var latestPreviousSnapshot = await PoptSnapshotManager.GetOrAddAsync(id).ConfigureAwait(false);
+        await PoptSnapshotManager.GetOrAddAsync(id).ConfigureAwait(false);
 
         // AcType and EngineType are not copied, so an update can never move a set to another
         // aircraft and engine pair.
@@ -228,7 +226,7 @@ public class PoptManager : DomainService, IPoptManager
 
         // Makes sure a snapshot of the final state exists before the row is removed, so its values
         // stay retrievable after deletion.
-        var latestPreviousTyMaxConditionSnapshot = await PoptSnapshotManager.GetOrAddAsync(id).ConfigureAwait(false);
+        await PoptSnapshotManager.GetOrAddAsync(id).ConfigureAwait(false);
 
         // Saved immediately so DeletionTime is filled in; the next line reads it and relies on the
         // delete being a soft delete.
