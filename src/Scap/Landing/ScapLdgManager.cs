@@ -6,6 +6,7 @@ using IxbeRio.ScapCommon.Scap;
 using IxbeRio.ZmvbMissia.Extensions;
 using Volo.Abp.DependencyInjection;
 using Volo.Abp.Settings;
+using IxbeRio.ScapDrarevex.Settings;
 
 namespace IxbeRio.ScapDrarevex.Scap.Landing;
 
@@ -40,18 +41,18 @@ public class ScapLdgManager : ScapDrarevexManagerBase<ScapLdg>, IScapLdgManager
         // A missing setting gives null, which means that kind of wind is not capped. The setting
         // values are in knots.
         var maxHeadWindComponentInKt =
-            (await SettingProvider.GetOrNullAsync("ScapDrarevex.MaxHeadWindComponentInKt")
+            (await SettingProvider.GetOrNullAsync(ScapDrarevexSettings.MaxHeadWindComponentValueInKt)
                 .ConfigureAwait(false))?.To<double>();
 
         var maxTailWindComponentInKt =
-            (await SettingProvider.GetOrNullAsync("ScapDrarevex.MaxTailWindComponentInKt")
+            (await SettingProvider.GetOrNullAsync(ScapDrarevexSettings.MaxTailWindComponentValueInKt)
                 .ConfigureAwait(false))?.To<double>();
 
         var maxCrossWindComponentInKt =
-            (await SettingProvider.GetOrNullAsync("ScapDrarevex.MaxCrossWindComponentInKt")
+            (await SettingProvider.GetOrNullAsync(ScapDrarevexSettings.MaxCrossWindComponentInKt)
                 .ConfigureAwait(false))?.To<double>();
 
-        var useConservativeWind = await SettingProvider.GetAsync("ScapDrarevex.UseConservativeWind", false)
+        var useConservativeWind = await SettingProvider.GetAsync(ScapDrarevexSettings.UseConservativeWind, false)
             .ConfigureAwait(false);
 
         // The lambda runs during ToArray, so this produces one case for each runway item, in input

@@ -15,6 +15,7 @@ using Volo.Abp;
 using Volo.Abp.DependencyInjection;
 using Volo.Abp.ObjectMapping;
 using Volo.Abp.Settings;
+using IxbeRio.ScapDrarevex.Settings;
 
 namespace IxbeRio.ScapDrarevex.Scap.Takeoff;
 
@@ -47,14 +48,14 @@ public class ScapToManager : ScapDrarevexManagerBase<ScapTo>, IScapToManager
             .WithAirportIdentification(input.AirportIcaoIdentifier, input.AirportId);
         // Missing settings yield null, which leaves that wind limit unapplied rather than treated
         // as zero.
-        var maxHeadWindComponentInKt = (await SettingProvider.GetOrNullAsync("ScapDrarevex.MaxHeadWindComponentInKt")
+        var maxHeadWindComponentInKt = (await SettingProvider.GetOrNullAsync(ScapDrarevexSettings.MaxHeadWindComponentValueInKt)
             .ConfigureAwait(false))?.To<double>();
-        var maxTailWindComponentInKt = (await SettingProvider.GetOrNullAsync("ScapDrarevex.MaxTailWindComponentInKt")
+        var maxTailWindComponentInKt = (await SettingProvider.GetOrNullAsync(ScapDrarevexSettings.MaxTailWindComponentValueInKt)
             .ConfigureAwait(false))?.To<double>();
-        var maxCrossWindComponentInKt = (await SettingProvider.GetOrNullAsync("ScapDrarevex.MaxCrossWindComponentInKt")
+        var maxCrossWindComponentInKt = (await SettingProvider.GetOrNullAsync(ScapDrarevexSettings.MaxCrossWindComponentInKt)
             .ConfigureAwait(false))?.To<double>();
         var useConservativeWind = await SettingProvider
-            .GetAsync("ScapDrarevex.UseConservativeWind", false)
+            .GetAsync(ScapDrarevexSettings.UseConservativeWind, false)
             .ConfigureAwait(false);
         var temperatureInCelsius = input.TemperatureInCelsius;
         // A null assumed temperature compares false here, so the real temperature stays in use.

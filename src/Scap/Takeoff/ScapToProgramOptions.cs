@@ -13,9 +13,6 @@ namespace IxbeRio.ScapDrarevex.Scap.Takeoff
     /// </summary>
     public class ScapToProgramOptions : IHasScapItems, IHasArrayName
     {
-        /// <summary>
-        /// Must match StaticArrayName below, which carries the same literal for static access.
-        /// </summary>
         protected const string ConstArrayName = "POPT";
 
         internal readonly ScapUnit Unit;
@@ -242,6 +239,6 @@ namespace IxbeRio.ScapDrarevex.Scap.Takeoff
         /// </summary>
         public ICollection<ScapItem> ScapItems { get; } = new List<ScapItem>();
 
-        internal static string StaticArrayName = "POPT";
+        internal static string StaticArrayName = ConstArrayName;
     }
 }
