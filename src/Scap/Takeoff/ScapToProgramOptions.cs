@@ -166,16 +166,16 @@ namespace IxbeRio.ScapDrarevex.Scap.Takeoff
         /// </summary>
         /// <param name="v1VrChoice">V1=VR?V1TYPE(最佳（0）或遵循规则（1）或用户范围（2）)</param>
         /// <param name="v2VsChoice">V2=VSTOP?V2TYPE</param>
-        /// <param name="runwayEndScreenHeightInFeet">跑道端屏障高度&lt;U+002F>400/1391/1500/35ft</param>
+        /// <param name="runwayEndScreenHeightInFeet">跑道端屏障高度/400/1391/1500/35ft</param>
         /// <param name="extendedSecondSegmentFlag">延长第二段</param>
         /// <param name="alignmentAllowanceForToraToda">跑道滑行 TORA 和 TODA 的准确度</param>
         /// <param name="alignmentAllowanceForAsda">ASDA 的跑道滑行</param>
-        /// <param name="alignmentAllowanceUnit">长度单位&lt;U+002F>m</param>
-        /// <param name="fixedGrossLevelOffHeightFlag">加速翻转创建于 最大&lt;U+002F>最低限制&lt;U+002F>固定的</param>
-        /// <param name="lowestLimitGrossLevelOffHeight">拉升高度&lt;U+002F>最低限制</param>
+        /// <param name="alignmentAllowanceUnit">长度单位/m</param>
+        /// <param name="fixedGrossLevelOffHeightFlag">加速翻转创建于 最大/最低限制/固定的</param>
+        /// <param name="lowestLimitGrossLevelOffHeight">拉升高度/最低限制</param>
         /// <param name="lowestLimitGrossLevelOffHeightUnit">高度单位</param>
         /// <param name="selectedMaxComputationalWeightFlag">选择最大计算权重</param>
-        /// <param name="selectedMaxComputationalWeight">权重&lt;U+002F>最大计算重量</param>
+        /// <param name="selectedMaxComputationalWeight">权重/最大计算重量</param>
         /// <param name="selectedMaxComputationalWeightUnit">权重单位</param>
         /// <param name="togaTimeLimit">起飞时间限制</param>
         /// <param name="togaTimeLimitUnit">时间单位</param>

@@ -34,7 +34,7 @@ namespace IxbeRio.ScapDrarevex.Scap.Takeoff
         public string RunwayIdentification { get; protected set; }
 
         /// <summary>
-        /// 跑道等高线&lt;U+002F>ft
+        /// 跑道等高线/ft
         /// </summary>
         [ScapItem(1, Description = "ELEVATION")]
         public double Elevation { get; protected set; }
@@ -79,19 +79,19 @@ namespace IxbeRio.ScapDrarevex.Scap.Takeoff
             }
         }
         /// <summary>
-        /// TORA(跑道长度)&lt;U+002F>ft
+        /// TORA(跑道长度)/ft
         /// </summary>
         [ScapItem(3, Description = "TORA(RUNWAY LENGTH)")]
         public double Tora { get; protected set; }
 
         /// <summary>
-        /// ADSA(停止道)&lt;U+002F>ft
+        /// ADSA(停止道)/ft
         /// </summary>
         [ScapItem(4, Description = "ASDA OR STOPWAY LENGTH")]
         public double Asda { get; protected set; }
 
         /// <summary>
-        /// TODA(停止道)&lt;U+002F>ft
+        /// TODA(停止道)/ft
         /// </summary>
         [ScapItem(5, Description = "TODA OR STOPWAY LENGTH")]
         public double Toda { get; protected set; }
