@@ -21,7 +21,7 @@ using Volo.Abp.ObjectMapping;
 namespace IxbeRio.ScapDrarevex.Scap;
 
 /// <summary>
-/// Runs takeoff jobs through the external calculator: it writes a case file and a weather-point
+/// Runs calculation jobs through the external calculator: it writes a case file and a weather-point
 /// file per input, writes one job configuration file, then collects the matching ".OUT" files.
 /// </summary>
 public abstract class ScapDrarevexManagerBase<TScapIn> : ScapManagerBase<TScapIn, AcType, EngineType, ScapCase>
